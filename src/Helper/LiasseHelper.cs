@@ -1,0 +1,185 @@
+namespace SimpleEdi.Helper
+{
+    using System.Data;
+    using Normal = SimpleEdi.Model.Normal;
+    using Simplifie = SimpleEdi.Model.Simplifie;
+    using Simplifie2017 = SimpleEdi.Model.Simplifie2017;
+
+    internal static class LiasseHelper
+    {
+        /// <summary>
+        /// Line number stamped on every cell built from a DataRow. It is shared by all calls, so
+        /// callers set it before converting each row, and every cell of that row gets the same
+        /// number.
+        /// </summary>
+        public static int Index = 1;
+
+        /// <summary>
+        /// Reads the cell at row x, column y. Only a null or empty table returns null; an
+        /// out-of-range index throws. DBNull becomes an empty string, and numbers use
+        /// current-culture ToString, so 1234.5 may read "1234,5".
+        /// </summary>
+        public static Normal.ValeurCellule GetCellule(this DataTable tab, int x, int y,
+            Normal.CodeEdi code)
+        {
+            if (tab == null || tab.Rows == null || tab.Rows.Count == 0)
+                return null;
+
+            return new Normal.ValeurCellule
+                       {
+                           cellule = new Normal.Cellule { codeEdi = code },
+                           valeur = tab.Rows[x][y].ToString()
+                       };
+
+        }
+        /// <summary>
+        /// Same as the Normal overload; the three versions differ only in the generated type set
+        /// they produce.
+        /// </summary>
+        public static Simplifie.ValeurCellule GetCellule(this DataTable tab, int x, int y,
+            Simplifie.CodeEdi code)
+        {
+            if (tab == null || tab.Rows == null || tab.Rows.Count == 0)
+                return null;
+
+            return new Simplifie.ValeurCellule
+                       {
+                           cellule = new Simplifie.Cellule { codeEdi = code },
+                           valeur = tab.Rows[x][y].ToString()
+                       };
+
+        }
+
+        public static Simplifie2017.ValeurCellule GetCellule(this DataTable tab, int x, int y,
+             Simplifie2017.CodeEdi code)
+        {
+            if (tab == null || tab.Rows == null || tab.Rows.Count == 0)
+                return null;
+
+            return new Simplifie2017.ValeurCellule
+            {
+                cellule = new Simplifie2017.Cellule { codeEdi = code },
+                valeur = tab.Rows[x][y].ToString()
+            };
+
+        }
+
+        /// <summary>
+        /// Row overload. It also sets numeroLigne from Index and marks it specified, so the line
+        /// number is written; the table overloads leave it unset.
+        /// </summary>
+        public static Normal.ValeurCellule GetCellule(this DataRow row, int y,
+           Normal.CodeEdi code)
+        {
+            if (row == null)
+                return null;
+
+            return new Normal.ValeurCellule
+            {
+                cellule = new Normal.Cellule { codeEdi = code },
+                valeur = row[y].ToString(),
+                numeroLigne = Index,
+                numeroLigneSpecified = true
+            };
+        }
+
+        public static Simplifie.ValeurCellule GetCellule(this DataRow row, int y,
+            Simplifie.CodeEdi code)
+        {
+            if (row == null)
+                return null;
+
+            return new Simplifie.ValeurCellule
+            {
+                cellule = new Simplifie.Cellule { codeEdi = code },
+                valeur = row[y].ToString(),
+                numeroLigne = Index,
+                numeroLigneSpecified = true
+            };
+        }
+
+        public static Simplifie2017.ValeurCellule GetCellule(this DataRow row, int y,
+           Simplifie2017.CodeEdi code)
+        {
+            if (row == null)
+                return null;
+
+            return new Simplifie2017.ValeurCellule
+            {
+                cellule = new Simplifie2017.Cellule { codeEdi = code },
+                valeur = row[y].ToString(),
+                numeroLigne = Index,
+                numeroLigneSpecified = true
+            };
+        }
+
+
+    }
+}
+
+namespace SimpleEdi.Models
+{
+    /// <summary>
+    /// Serialized like the other models: property names become element names.
+    /// </summary>
+    public class Doctorant
+    {
+        public string nom { get; set; }
+        public string prenom { get; set; }
+        public string adressePersonnelle { get; set; }
+        public string numCNI { get; set; }
+        public string numCE { get; set; }
+        public double mtBrutIndemnites { get; set; }
+    }
+
+    public class PersonnelExonere5725
+    {
+        public string nom { get; set; }
+        public string prenom { get; set; }
+        public string adressePersonnelle { get; set; }
+        public string numCNI { get; set; }
+        public string numCE { get; set; }
+        public string numCNSS { get; set; }
+        public string ifu { get; set; }
+        /// <summary>
+        /// The three dates are not nullable, so each is always written, as 0001-01-01 when unset.
+        /// </summary>
+        [System.Xml.Serialization.XmlElement(DataType = "date")]
+        public System.DateTime dateRecrutement { get; set; }
+        [System.Xml.Serialization.XmlElement(DataType = "date")]
+        public System.DateTime dateNaissance { get; set; }
+        [System.Xml.Serialization.XmlElement(DataType = "date")]
+        public System.DateTime datePerteEmploi { get; set; }
+        public double mtBrutTraitementSalaire { get; set; }
+        public double mtIndemniteArgentNature { get; set; }
+        public double mtIndemniteFraisPro { get; set; }
+        public double mtRevenuBrutImposable { get; set; }
+        public double mtRetenuesOperees { get; set; }
+        public double mtRevenuNetImposable { get; set; }
+        public int periode { get; set; }
+    }
+
+    public class PersonnelExonere
+    {
+        public string nom { get; set; }
+        public string prenom { get; set; }
+        public string adressePersonnelle { get; set; }
+        public string numCNI { get; set; }
+        public string numCE { get; set; }
+        public string numCNSS { get; set; }
+        public string ifu { get; set; }
+        /// <summary>
+        /// Declared before dateRecrutement here, unlike PersonnelExonere5725, so the two types
+        /// write these elements in different orders.
+        /// </summary>
+        public int periode { get; set; }
+        [System.Xml.Serialization.XmlElement(DataType = "date")]
+        public System.DateTime dateRecrutement { get; set; }
+        public double mtBrutTraitementSalaire { get; set; }
+        public double mtIndemniteArgentNature { get; set; }
+        public double mtIndemniteFraisPro { get; set; }
+        public double mtRevenuBrutImposable { get; set; }
+        public double mtRetenuesOperees { get; set; }
+        public double mtRevenuNetImposable { get; set; }
+    }
+}

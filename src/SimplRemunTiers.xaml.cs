@@ -1,0 +1,313 @@
+#pragma warning disable 1591
+
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media;
+
+namespace SimpleEdi {
+    
+    
+    /// <summary>
+    /// SimplRemunTiers
+    /// </summary>
+    public partial class SimplRemunTiers : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+        
+        
+        #line 6 "..\..\SimplRemunTiers.xaml"
+        internal System.Windows.Controls.Button btnCanvas;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 7 "..\..\SimplRemunTiers.xaml"
+        internal System.Windows.Controls.Button btnImport;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 8 "..\..\SimplRemunTiers.xaml"
+        internal System.Windows.Controls.Button btnXmlEdi;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 9 "..\..\SimplRemunTiers.xaml"
+        internal System.Windows.Controls.DataGrid DGIR_Erreus;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 12 "..\..\SimplRemunTiers.xaml"
+        internal System.Windows.Controls.TextBlock txtFolder;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 16 "..\..\SimplRemunTiers.xaml"
+        internal System.Windows.Controls.Border LoadingControl;
+        
+        #line default
+        #line hidden
+        
+        private bool _contentLoaded;
+
+        ObservableCollection<SimpleEdi.Model.Erreur> Erreurs = new ObservableCollection<SimpleEdi.Model.Erreur>();
+        DeclarationRVT declaration = new DeclarationRVT();
+        public SimplRemunTiers()
+        {
+            InitializeComponent();
+        }
+
+        private void btnCanvas_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+
+                Microsoft.Win32.SaveFileDialog save_report_dialog = new Microsoft.Win32.SaveFileDialog();
+                save_report_dialog.Filter = "Excel files (*.xlsx)|*.xlsx";
+                save_report_dialog.ShowDialog();
+
+                System.IO.Stream s = SimpleEdi.Helper.FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesTiers.xlsx");
+                if (!String.IsNullOrEmpty(save_report_dialog.FileName))
+                {
+                    SimpleEdi.Helper.FileHelper.SaveFile(s, save_report_dialog.FileName);
+                    MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
+                    System.Diagnostics.Process.Start(save_report_dialog.FileName);
+                }
+
+            }
+            catch (Exception ex)
+            {
+
+                MessageBox.Show(this, ex.Message, "Attention", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        private void btnImport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Erreurs.Clear();
+                txtFolder.Text = "";
+
+                Microsoft.Win32.OpenFileDialog Openfile = new Microsoft.Win32.OpenFileDialog();
+                Openfile.Filter = "Fichiers Excel (*.xlsx)|*.xlsx";
+                Openfile.ShowDialog();
+
+                if (!String.IsNullOrEmpty(Openfile.FileName))
+                {
+                    LoadingControl.Visibility = Visibility.Visible;
+                    System.IO.FileStream file = System.IO.File.Open(Openfile.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    Excel.IExcelDataReader excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(file);
+                    System.Data.DataSet result = excelReader.AsDataSet();
+                    file.Close();
+                    DataTable PagePrincipale = result.Tables["PagePrincipale"];
+                    DataTable Remunerations = result.Tables["Remunerations"];
+
+                    declaration.sommesAllouees = new List<SommeAllouee>();
+                    txtFolder.Text = PagePrincipale.Rows[8][5].ToString();
+
+                    declaration.identifiantFiscal = PagePrincipale.Rows[10][5].ToString();
+                  
+                    try
+                    {
+                        declaration.exerciceFiscalDu = Convert.ToDateTime(PagePrincipale.Rows[16][5].ToString());
+                    }
+                    catch (Exception )
+                    {
+
+                        Erreurs.Add(new Model.Erreur { Page = "Page Principale", Champs = "Exercice Date Début de l'exercice", Message = "renseigner le champ svp au verifier le format de la date ex: 01/12/2019" });
+                    }
+                    try
+                    {
+                        declaration.exerciceFiscalAu = Convert.ToDateTime(PagePrincipale.Rows[18][5].ToString());
+                    }
+                    catch (Exception )
+                    {
+
+                        Erreurs.Add(new Model.Erreur { Page = "Page Principale", Champs = "Exercice Date Fin de l'exercice", Message = "renseigner le champ svp au verifier le format de la date ex: 01/12/2019" });
+                    }
+
+                    foreach (DataRow raw in Remunerations.Rows)
+                    {
+                        if (Remunerations.Rows.IndexOf(raw) > 3 && !raw[0].ToString().Contains("Total") && !String.IsNullOrEmpty(raw[0].ToString()) && !String.IsNullOrEmpty(raw[1].ToString()))
+                        {
+                            SommeAllouee sommeAllouee = new SommeAllouee();
+                            beneficiaire ben = new beneficiaire { raisonSociale = raw[0].ToString(), adresse = raw[1].ToString(), ville = raw[2].ToString(), nationalite = raw[3].ToString(), profession = raw[4].ToString(), identifiantFiscal = raw[5].ToString(), numeroTP = raw[6].ToString(), numCNSS = raw[7].ToString() };
+
+                            try
+                            {
+                                sommeAllouee.honoraires = Convert.ToDouble(raw[9].ToString());
+                            }
+                            catch (Exception )
+                            {
+
+                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Honoraires ligne " + (Remunerations.Rows.IndexOf(raw) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0 " });
+
+                            }
+
+                            try
+                            {
+                                sommeAllouee.commissions = Convert.ToDouble(raw[10].ToString());
+                            }
+                            catch (Exception )
+                            {
+                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Commissions ligne " + (Remunerations.Rows.IndexOf(raw) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0  " });
+                            }
+                            try
+                            {
+
+                                sommeAllouee.rabais = Convert.ToDouble(raw[11].ToString());
+                            }
+                            catch (Exception )
+                            {
+                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Rabais ligne " + (Remunerations.Rows.IndexOf(raw) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0  " });
+
+                            }
+                            sommeAllouee.beneficiaire = ben;
+                            declaration.sommesAllouees.Add(sommeAllouee);
+
+                        }
+                    }
+
+                    LoadingControl.Visibility = Visibility.Collapsed;
+                    DGIR_Erreus.ItemsSource = Erreurs;
+                    if (Erreurs.Count() == 0)
+                    {
+                        MessageBox.Show(this, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
+                        btnXmlEdi.Background = new SolidColorBrush(Colors.Transparent);
+                        btnXmlEdi.IsEnabled = true;
+                    }
+                    else
+                    {
+                        MessageBox.Show(this, "Attention le fichier importé contient des erreurs", "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
+                }
+            }
+            catch (Exception )
+            {
+                LoadingControl.Visibility = Visibility.Collapsed;
+            }
+
+        }
+
+        private void btnXmlEdi_Click(object sender, RoutedEventArgs e)
+        {
+            if (declaration == null)
+            {
+                MessageBox.Show(this, "Importer un fichier Excel pour charger les élément à déclarés", "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            else if (Erreurs.Count() > 0)
+            {
+                MessageBox.Show(this, "Attention corriger les erreurs avant de transformer en xml", "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            try
+            {
+                Microsoft.Win32.SaveFileDialog save_report_dialog = new Microsoft.Win32.SaveFileDialog();
+                save_report_dialog.Filter = "XML files (*.xml)|*.xml";
+                save_report_dialog.ShowDialog();
+                LoadingControl.Visibility = Visibility.Visible;
+
+                var serializer = new System.Xml.Serialization.XmlSerializer(typeof(DeclarationRVT));
+                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(save_report_dialog.FileName))
+                {
+                    serializer.Serialize(writer, this.declaration);
+                    writer.Close();
+                    AppHelper.CompressFile(save_report_dialog.FileName);
+                    MessageBox.Show(this, "Votre fichiers XML est bien construit ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
+                    System.Diagnostics.Process.Start(save_report_dialog.FileName);
+                }
+                LoadingControl.Visibility = Visibility.Collapsed;
+            }
+            catch (Exception )
+            {
+
+                LoadingControl.Visibility = Visibility.Collapsed;
+            }
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/SimpleEdi;component/simplremuntiers.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\SimplRemunTiers.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.btnCanvas = ((System.Windows.Controls.Button)(target));
+            
+            #line 6 "..\..\SimplRemunTiers.xaml"
+            this.btnCanvas.Click += new System.Windows.RoutedEventHandler(this.btnCanvas_Click);
+            
+            #line default
+            #line hidden
+            return;
+            case 2:
+            this.btnImport = ((System.Windows.Controls.Button)(target));
+            
+            #line 7 "..\..\SimplRemunTiers.xaml"
+            this.btnImport.Click += new System.Windows.RoutedEventHandler(this.btnImport_Click);
+            
+            #line default
+            #line hidden
+            return;
+            case 3:
+            this.btnXmlEdi = ((System.Windows.Controls.Button)(target));
+            
+            #line 8 "..\..\SimplRemunTiers.xaml"
+            this.btnXmlEdi.Click += new System.Windows.RoutedEventHandler(this.btnXmlEdi_Click);
+            
+            #line default
+            #line hidden
+            return;
+            case 4:
+            this.DGIR_Erreus = ((System.Windows.Controls.DataGrid)(target));
+            return;
+            case 5:
+            this.txtFolder = ((System.Windows.Controls.TextBlock)(target));
+            return;
+            case 6:
+            this.LoadingControl = ((System.Windows.Controls.Border)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591
