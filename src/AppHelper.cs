@@ -1,5 +1,4 @@
 using ICSharpCode.SharpZipLib.Zip;
-using SimpleEdi.Business;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
 using System;
@@ -11,7 +10,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Xml.Serialization;
-using Workbook = Microsoft.Office.Interop.Excel.Workbook;
 using MessageBox = System.Windows.MessageBox;
 using Newtonsoft.Json;
 
@@ -215,17 +213,17 @@ namespace SimpleEdi {
         /// 1-based rows. A blank cell returns an empty string and is logged only when it is
         /// required.
         /// </summary>
-        public static string GetStringValue(this DataTable tab, int x, int y, bool required = false, string page = null, string champ = null, bool hasIndex = false)
+        public static string GetStringValue(this DataTable tab, int x, int y, bool verifieNull = false, string progress = null, string nomrubrique = null, bool hasIndex = false)
         {
             if (string.IsNullOrWhiteSpace(tab.Rows[x][y].ToString()))
             {
-                if (required)
+                if (verifieNull)
                 {
                     AppContext.ListErreurs.Add(new Erreur()
                     {
-                        Champs = champ,
+                        Champs = nomrubrique,
                         Message = "Ce champ est oblégatoire" + (hasIndex ? " index  :" + (x + 1) : ""),
-                        Page = page,
+                        Page = progress,
                     });
                 }
                 return string.Empty;
@@ -239,17 +237,17 @@ namespace SimpleEdi {
         /// required; a bad format is always logged. Parsing follows the current culture, so
         /// "01/02/2018" can mean different dates on different machines.
         /// </summary>
-        public static DateTime GetDateValue(this DataTable tab, int x, int y, bool required = false, string page = null, string champ = null, bool hasIndex = false)
+        public static DateTime GetDateValue(this DataTable tab, int x, int y, bool verifieNull = false, string progress = null, string nomrubrique = null, bool hasIndex = false)
         {
             if (string.IsNullOrWhiteSpace(tab.Rows[x][y].ToString()))
             {
-                if (required)
+                if (verifieNull)
                 {
                     AppContext.ListErreurs.Add(new Erreur()
                     {
-                        Champs = champ,
+                        Champs = nomrubrique,
                         Message = "Ce champ est oblégatoire" + (hasIndex ? " index  :" + (x + 1) : ""),
-                        Page = page,
+                        Page = progress,
                     });
                 }
                 return new DateTime();
@@ -262,9 +260,9 @@ namespace SimpleEdi {
             {
                 AppContext.ListErreurs.Add(new Erreur()
                 {
-                    Champs = champ,
+                    Champs = nomrubrique,
                     Message = "renseigner le champ svp au verifier le format de la valeur ex : 01/01/2018 " + (hasIndex ? " index  :" + (x + 1) : ""),
-                    Page = page
+                    Page = progress
                 });
                 return new DateTime();
             }
@@ -274,9 +272,9 @@ namespace SimpleEdi {
         /// Relies on default(DateTime) meaning "no value", so a missing or invalid date gives null.
         /// A real 01/01/0001 would also become null.
         /// </summary>
-        public static DateTime? GetNullableDateValue(this DataTable tab, int x, int y, bool required = false, string page = null, string champ = null, bool hasIndex = false)
+        public static DateTime? GetNullableDateValue(this DataTable tab, int x, int y, bool verifieNull = false, string progress = null, string nomrubrique = null, bool hasIndex = false)
         {
-            var dateValue = GetDateValue(tab, x, y, required, page, champ, hasIndex);
+            var dateValue = GetDateValue(tab, x, y, verifieNull, progress, nomrubrique, hasIndex);
             return dateValue != new DateTime() ? (DateTime?)dateValue : null;
         }
 
@@ -284,17 +282,17 @@ namespace SimpleEdi {
         /// Blank or invalid cells give 0 and cannot be told apart from a real 0. Parsing uses the
         /// current culture, so whether "100.00" or "100,00" is accepted depends on the machine.
         /// </summary>
-        public static double GetDoubleValue(this DataTable tab, int x, int y, bool required = false, string page = null, string champ = null, bool hasIndex = false)
+        public static double GetDoubleValue(this DataTable tab, int x, int y, bool verifieNull = false, string progress = null, string nomrubrique = null, bool hasIndex = false)
         {
             if (string.IsNullOrWhiteSpace(tab.Rows[x][y].ToString()))
             {
-                if (required)
+                if (verifieNull)
                 {
                     AppContext.ListErreurs.Add(new Erreur()
                     {
-                        Champs = champ,
+                        Champs = nomrubrique,
                         Message = "Ce champ est oblégatoire" + (hasIndex ? " index  :" + (x + 1) : ""),
-                        Page = page,
+                        Page = progress,
                     });
                 }
                 return 0;
@@ -307,9 +305,9 @@ namespace SimpleEdi {
             {
                 AppContext.ListErreurs.Add(new Erreur()
                 {
-                    Champs = champ,
+                    Champs = nomrubrique,
                     Message = "renseigner le champ svp au verifier le format de la valeur ex : 100.00 " + (hasIndex ? " index  :" + (x + 1) : ""),
-                    Page = page,
+                    Page = progress,
                 });
                 return 0;
             }
@@ -319,17 +317,17 @@ namespace SimpleEdi {
         /// Only whole numbers parse: "12.0" or a value beyond the int range is logged as a format
         /// error and returns 0.
         /// </summary>
-        public static int GetIntValue(this DataTable tab, int x, int y, bool required = false, string page = null, string champ = null, bool hasIndex = false)
+        public static int GetIntValue(this DataTable tab, int x, int y, bool verifieNull = false, string progress = null, string nomrubrique = null, bool hasIndex = false)
         {
             if (string.IsNullOrWhiteSpace(tab.Rows[x][y].ToString()))
             {
-                if (required)
+                if (verifieNull)
                 {
                     AppContext.ListErreurs.Add(new Erreur()
                     {
-                        Champs = champ,
+                        Champs = nomrubrique,
                         Message = "Ce champ est oblégatoire" + (hasIndex ? " index  :" + (x + 1) : ""),
-                        Page = page,
+                        Page = progress,
                     });
                 }
                 return 0;
@@ -342,9 +340,9 @@ namespace SimpleEdi {
             {
                 AppContext.ListErreurs.Add(new Erreur()
                 {
-                    Champs = champ,
+                    Champs = nomrubrique,
                     Message = "renseigner le champ svp au verifier le format de la valeur ex : 100 " + (hasIndex ? " index  :" + (x + 1) : ""),
-                    Page = page,
+                    Page = progress,
                 });
                 return 0;
             }

@@ -1,5 +1,4 @@
 using SimpleEdi.Helper;
-using SimpleEdi.Setting;
 using System;
 using System.Data;
 using System.IO;

@@ -1,7 +1,13 @@
 #pragma warning disable 1591
 
 using System;
+using System.Data;
+using System.IO;
+using System.Linq;
 using System.Windows;
+using System.Windows.Media;
+using SimpleEdi.Helper;
+using SimpleEdi.Model.Normal;
 
 namespace SimpleEdi {
     
@@ -10,12 +16,101 @@ namespace SimpleEdi {
     /// SimplISView
     /// </summary>
     public partial class SimplISView : System.Windows.Window, System.Windows.Markup.IComponentConnector {
-        
+
+        /// <summary>
+        /// The full return read by the last import; btnXmlEdi_Click writes it.
+        /// </summary>
+        private Liasse Liasse = new Liasse();
+
+        public SimplISView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The alert for installs without HasISPlus, which read only the first 19 tables.
+        /// </summary>
+        private void ShowMessage()
+        {
+            MessageBox.Show(this, "Attentions la version actuelle que vous utilisé ne support que les 19 premiers tableux de la lisasse, vous devez demander à l'équipe Nordelis l'activation de la nouvelle version pour supporter les autres 6 tableaux", "Alerte", MessageBoxButton.OK, MessageBoxImage.Warning);
+        }
+
+        private void btnCanvas_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                var saveFileDialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel files (*.xlsx)|*.xlsx" };
+                saveFileDialog.ShowDialog();
+                Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Liasse_Fiscale.xlsx");
+                if (!String.IsNullOrEmpty(saveFileDialog.FileName))
+                {
+                    FileHelper.SaveFile(stream, saveFileDialog.FileName);
+                    MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
+                    System.Diagnostics.Process.Start(saveFileDialog.FileName);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Attention", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
+        /// <summary>
+        /// Reads the header of PagePrincipale and one ValeursTableau per table sheet, lists the
+        /// errors and enables the XML button only when there is none.
+        /// </summary>
+        private void btnImport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                btnXmlEdi.IsEnabled = false;
+                AppContext.ListErreurs.Clear();
+                var openFileDialog = new Microsoft.Win32.OpenFileDialog { Filter = "Fichiers Excel (*.xlsx)|*.xlsx" };
+                openFileDialog.ShowDialog();
+                if (!String.IsNullOrEmpty(openFileDialog.FileName))
+                {
+                    LoadingControl.Visibility = Visibility.Visible;
+                    DataSet result;
+                    using (var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
+                        result = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream).AsDataSet();
+                    DataTable PagePrincipale = result.Tables["PagePrincipale"];
+                    string sheetName = "Page Principale";
+                    lbCompany.Text = PagePrincipale.GetStringValue(8, 5);
+                    Liasse = new Liasse
+                    {
+                        identifiantFiscal = PagePrincipale.GetStringValue(10, 5, true, sheetName, "Identifiant fiscal"),
+                        exerciceFiscalDu = PagePrincipale.GetDateValue(12, 5, true, sheetName, "Exercice du"),
+                        exerciceFiscalAu = PagePrincipale.GetDateValue(14, 5, true, sheetName, "Exercice au"),
+                    };
+                    var tables = result.Tables.Cast<DataTable>().Where(table => table != PagePrincipale);
+                    if (!APPGlobal.DataSerial.HasISPlus)
+                        tables = tables.Take(19);
+                    Liasse.groupeValeursTableau = new groupeValeursTableau { ValeursTableau = tables.Select(LiasseHelper.GetValeursTableau).ToArray() };
+
+                    LoadingControl.Visibility = Visibility.Collapsed;
+                    DGIR_Erreus.ItemsSource = AppContext.ListErreurs;
+                    if (AppContext.ListErreurs.Count == 0)
+                    {
+                        MessageBox.Show(this, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
+                        btnXmlEdi.Background = new SolidColorBrush(Colors.Transparent);
+                        btnXmlEdi.IsEnabled = true;
+                    }
+                    else
+                        MessageBox.Show(this, "Attention le fichier importé contient des erreurs", "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
+                LoadingControl.Visibility = Visibility.Collapsed;
+            }
+        }
+
         private void btnXmlEdi_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             if (APPGlobal.DataSerial != null && !APPGlobal.DataSerial.HasISPlus)
             {
-                MessageBox.Show(this, "Attentions la version actuelle que vous utilisé ne support que les 19 premiers tableux de la lisasse, vous devez demander à l'équipe Nordelis l'activation de la nouvelle version pour supporter les autres 6 tableaux", "Alerte", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowMessage();
             }
             try
             {
@@ -50,80 +145,6 @@ namespace SimpleEdi {
             {
                 ShowMessage();
             }
-        }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/SimpleEdi;component/simplisview.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\SimplISView.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.ContentRendered += new System.EventHandler(this.Window_ContentRendered);
-            return;
-            case 2:
-            this.btnCanvas = ((System.Windows.Controls.Button)(target));
-            
-            #line 6 "..\..\SimplISView.xaml"
-            this.btnCanvas.Click += new System.Windows.RoutedEventHandler(this.btnCanvas_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 3:
-            this.btnImport = ((System.Windows.Controls.Button)(target));
-            
-            #line 7 "..\..\SimplISView.xaml"
-            this.btnImport.Click += new System.Windows.RoutedEventHandler(this.btnImport_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 4:
-            this.btnXmlEdi = ((System.Windows.Controls.Button)(target));
-            
-            #line 8 "..\..\SimplISView.xaml"
-            this.btnXmlEdi.Click += new System.Windows.RoutedEventHandler(this.btnXmlEdi_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 5:
-            this.DGIR_Erreus = ((System.Windows.Controls.DataGrid)(target));
-            return;
-            case 6:
-            this.lbCompany = ((System.Windows.Controls.TextBlock)(target));
-            return;
-            case 7:
-            this.LoadingControl = ((System.Windows.Controls.Border)(target));
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

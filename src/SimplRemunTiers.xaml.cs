@@ -7,6 +7,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
+using SimpleEdi.Model;
 
 namespace SimpleEdi {
     
@@ -15,50 +16,6 @@ namespace SimpleEdi {
     /// SimplRemunTiers
     /// </summary>
     public partial class SimplRemunTiers : System.Windows.Window, System.Windows.Markup.IComponentConnector {
-        
-        
-        #line 6 "..\..\SimplRemunTiers.xaml"
-        internal System.Windows.Controls.Button btnCanvas;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 7 "..\..\SimplRemunTiers.xaml"
-        internal System.Windows.Controls.Button btnImport;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 8 "..\..\SimplRemunTiers.xaml"
-        internal System.Windows.Controls.Button btnXmlEdi;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 9 "..\..\SimplRemunTiers.xaml"
-        internal System.Windows.Controls.DataGrid DGIR_Erreus;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 12 "..\..\SimplRemunTiers.xaml"
-        internal System.Windows.Controls.TextBlock txtFolder;
-        
-        #line default
-        #line hidden
-        
-        
-        #line 16 "..\..\SimplRemunTiers.xaml"
-        internal System.Windows.Controls.Border LoadingControl;
-        
-        #line default
-        #line hidden
-        
-        private bool _contentLoaded;
 
         ObservableCollection<SimpleEdi.Model.Erreur> Erreurs = new ObservableCollection<SimpleEdi.Model.Erreur>();
         DeclarationRVT declaration = new DeclarationRVT();
@@ -235,77 +192,6 @@ namespace SimpleEdi {
 
                 LoadingControl.Visibility = Visibility.Collapsed;
             }
-        }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/SimpleEdi;component/simplremuntiers.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\SimplRemunTiers.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.btnCanvas = ((System.Windows.Controls.Button)(target));
-            
-            #line 6 "..\..\SimplRemunTiers.xaml"
-            this.btnCanvas.Click += new System.Windows.RoutedEventHandler(this.btnCanvas_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 2:
-            this.btnImport = ((System.Windows.Controls.Button)(target));
-            
-            #line 7 "..\..\SimplRemunTiers.xaml"
-            this.btnImport.Click += new System.Windows.RoutedEventHandler(this.btnImport_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 3:
-            this.btnXmlEdi = ((System.Windows.Controls.Button)(target));
-            
-            #line 8 "..\..\SimplRemunTiers.xaml"
-            this.btnXmlEdi.Click += new System.Windows.RoutedEventHandler(this.btnXmlEdi_Click);
-            
-            #line default
-            #line hidden
-            return;
-            case 4:
-            this.DGIR_Erreus = ((System.Windows.Controls.DataGrid)(target));
-            return;
-            case 5:
-            this.txtFolder = ((System.Windows.Controls.TextBlock)(target));
-            return;
-            case 6:
-            this.LoadingControl = ((System.Windows.Controls.Border)(target));
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

@@ -1,5 +1,7 @@
 namespace SimpleEdi.Helper
 {
+    using System;
+    using System.Collections.Generic;
     using System.Data;
     using Normal = SimpleEdi.Model.Normal;
     using Simplifie = SimpleEdi.Model.Simplifie;
@@ -113,7 +115,51 @@ namespace SimpleEdi.Helper
             };
         }
 
+        /// <summary>
+        /// The values of one table sheet of a liasse template, named after the table's id. After
+        /// the header row, each row holds an EDI code, a label (not exported), a value and, for
+        /// tables of several lines, a line number. Rows without a code or a value are skipped.
+        /// </summary>
+        public static Normal.ValeursTableau GetValeursTableau(this DataTable table)
+        {
+            return new Normal.ValeursTableau
+            {
+                tableau = new Normal.Tableau { id = table.TableName },
+                groupeValeurs = GetValeurs(table,
+                    i => table.GetCellule(i, 2, new Normal.CodeEdi { code = table.Rows[i][0].ToString() }),
+                    i => table.Rows[i].GetCellule(2, new Normal.CodeEdi { code = table.Rows[i][0].ToString() }))
+            };
+        }
 
+        public static Simplifie2017.ValeursTableau GetValeursTableau2017(this DataTable table)
+        {
+            return new Simplifie2017.ValeursTableau
+            {
+                tableau = new Simplifie2017.Tableau { id = table.TableName },
+                groupeValeurs = GetValeurs(table,
+                    i => table.GetCellule(i, 2, new Simplifie2017.CodeEdi { code = table.Rows[i][0].ToString() }),
+                    i => table.Rows[i].GetCellule(2, new Simplifie2017.CodeEdi { code = table.Rows[i][0].ToString() }))
+            };
+        }
+
+        /// <summary>
+        /// A row with a line number sets Index and takes the row overload; a row without one takes
+        /// the table overload. A line number that is not a whole number is listed as an error.
+        /// </summary>
+        private static List<T> GetValeurs<T>(DataTable table, Func<int, T> cell, Func<int, T> numberedCell)
+        {
+            var valeurs = new List<T>();
+            for (int i = 1; i < table.Rows.Count; i++)
+            {
+                if (string.IsNullOrWhiteSpace(table.GetStringValue(i, 0)) || string.IsNullOrWhiteSpace(table.GetStringValue(i, 2)))
+                    continue;
+                int ligne = table.GetIntValue(i, 3, false, table.TableName, "Numéro de ligne", true);
+                if (ligne > 0)
+                    Index = ligne;
+                valeurs.Add(ligne > 0 ? numberedCell(i) : cell(i));
+            }
+            return valeurs;
+        }
     }
 }
 

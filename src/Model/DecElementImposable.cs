@@ -129,4 +129,69 @@ namespace SimpleEdi.Model {
         [System.Xml.Serialization.XmlElementAttribute("code")]
         public string Code { get; set; }
     }
+
+    /// <summary>
+    /// One land or building line of TAB01, members in the order the import fills them.
+    /// </summary>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public class AcquisitionOuLocationTerrain {
+        
+        public refNatureAcquision refNatureAcquision { get; set; }
+        
+        public int estImmatricule { get; set; }
+        
+        public string numTSC { get; set; }
+        
+        public string numTF { get; set; }
+        
+        public string consistance { get; set; }
+        
+        public double superficie { get; set; }
+        
+        public refStatutPatrimonial refStatutPatrimonial { get; set; }
+        
+        public double prixAcquision { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dateAcquisition { get; set; }
+    }
+
+    /// <summary>
+    /// One equipment line of TAB02, members in the order the import fills them.
+    /// </summary>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public class AcquisitionOuLocationMateriel {
+        
+        public refDesignationMat refDesignationMat { get; set; }
+        
+        public refEtatAcquision refEtatAcquision { get; set; }
+        
+        public refStatutPatrimonial refStatutPatrimonial { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dateAcquisition { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dateMiseEnService { get; set; }
+        
+        public double prixAcquisition { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+    public class refNatureAcquision {
+        
+        [System.Xml.Serialization.XmlElementAttribute("code")]
+        public string Code { get; set; }
+    }
+
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+    public class refStatutPatrimonial {
+        
+        [System.Xml.Serialization.XmlElementAttribute("code")]
+        public string Code { get; set; }
+    }
 }

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using SimpleEdi.Model.Simplifie;
 
 namespace SimpleEdi.Model.Normal
 {
