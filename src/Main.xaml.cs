@@ -39,7 +39,7 @@ namespace SimpleEdi
             try
             {
                 Hide();
-                new TvaView().ShowDialog();
+                new SimplTVAViewOld().ShowDialog();
                 Show();
             }
             catch (Exception) { }

@@ -20,6 +20,7 @@ namespace SimpleEdi
     using SimpleEdi.Helper;
     using System.Windows.Controls;
     using SimpleEdi.ViewModel;
+    using SimpleEdi.Views;
     #endregion
     /// <summary>
     /// Logique d'interaction pour SimpltvaviewOld.xaml
@@ -49,13 +50,34 @@ namespace SimpleEdi
          
         }
 
+        /// <summary>
+        /// Opens an empty line editor and adds the line it returns; a null DataContext means the
+        /// editor was cancelled.
+        /// </summary>
         private void btnAddTvaRecuItem_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-
+            var editor = new TvaItemView();
+            editor.ShowDialog();
+            if (editor.DataContext is Tva_Recup_ItemVM item)
+                items.Add(item);
+            ShowItems();
         }
+        /// <summary>
+        /// Opens the line editor on the selected line, which it edits in place.
+        /// </summary>
         private void btnModifyTva_Recup_item_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (DGTva_Recup.SelectedItem is Tva_Recup_ItemVM item)
+            {
+                new TvaItemView(item).ShowDialog();
+                ShowItems();
+            }
+        }
 
+        private void ShowItems()
+        {
+            DGTva_Recup.ItemsSource = items;
+            DGTva_Recup.Items.Refresh();
         }
        
 
@@ -71,7 +93,11 @@ namespace SimpleEdi
 
         private void btnDelete_Tva_Recup_Item_Click(object sender, RoutedEventArgs e)
         {
-
+            if (DGTva_Recup.SelectedItem is Tva_Recup_ItemVM item)
+            {
+                items.Remove(item);
+                ShowItems();
+            }
         }
 
         /// <summary>
@@ -321,6 +347,8 @@ namespace SimpleEdi
                             declarationDeduction.releveDeductions.Add(new rd
                             {
                                 Ordre = item.Order,
+                                Numero = item.Num_Facture,
+                                Fournisseur = new Fournisseurd { Nom = item.NomFournisseur, IdentifiantFiscale = item.FournisseurIdentifiantFiscale },
                                 Designation = item.Designation,
                                 _Date = item.Date,
                                 Tva = item.TVA,
@@ -410,7 +438,7 @@ namespace SimpleEdi
 
         private void DGTva_Recup_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-
+            btnModifyTva_Recup_item_Click(sender, e);
         }
  
         /// <summary>
