@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Xml.Serialization;
 using SimpleEdi.Helper;
@@ -15,6 +17,35 @@ namespace SimpleEdi.Tests
     /// </summary>
     internal static class TestSupport
     {
+        /// <summary>
+        /// A sheet as the Excel reader gives it: no header row, one object column per cell.
+        /// </summary>
+        internal static DataTable Table(params object[][] rows)
+        {
+            var table = new DataTable("Feuille");
+            for (int column = 0; column < rows.Max(row => row.Length); column++)
+                table.Columns.Add(null, typeof(object));
+            foreach (var row in rows)
+                table.Rows.Add(row.Select(value => value ?? DBNull.Value).ToArray());
+            return table;
+        }
+
+        /// <summary>
+        /// Calls a private rule of a view model, as its import does.
+        /// </summary>
+        internal static T Invoke<T>(object target, string method, params object[] args)
+        {
+            return (T)target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// The labels that a template offers in a list, kept in a hidden column of PagePrincipale.
+        /// </summary>
+        internal static string[] ListValues(DataTable page, int column)
+        {
+            return page.Rows.Cast<DataRow>().Select(row => row[column].ToString()).TakeWhile(text => text != "").ToArray();
+        }
+
         internal static DataSet ReadTemplate(string name)
         {
             var stream = FileHelper.GetFileFormRessoureces(name);
