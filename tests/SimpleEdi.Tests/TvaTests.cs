@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using SimpleEdi.Model;
+using SimpleEdi.ViewModel;
+using Xunit;
+using static SimpleEdi.Tests.TestSupport;
+
+namespace SimpleEdi.Tests
+{
+    public class TvaTests
+    {
+        [Fact]
+        public void TheTemplateHasTheHeaderCellsAndLineColumnsTheImportReads()
+        {
+            var data = ReadTemplate("Gabarit.Declaration_TVA_IDE.xlsx");
+            var page = data.Tables["PagePrincipale"];
+            Assert.All(new[] { 8, 10, 12, 14, 16, 18 }, row => Assert.Equal(DBNull.Value, page.Rows[row][5]));
+            Assert.Equal("Régime", page.Rows[14][4]);
+            var lines = data.Tables["TVA"];
+            Assert.Equal(11, lines.Columns.Count);
+            Assert.Equal(new[] { "N° Facture", "Date de la facture" }, new[] { lines.Rows[3][1], lines.Rows[3][2] });
+            Assert.Equal(new[] { "Désignation", "Montant HT", "Montant de TVA", "Montant TTC" }, new[] { 6, 7, 9, 10 }.Select(column => lines.Rows[3][column]));
+            Assert.True(lines.Rows.Count > 5);
+            Assert.Equal(2, data.Tables.Count);
+        }
+
+        [Fact]
+        public void TheDeclarationIsWrittenFromItsLinesWithRdElementsInOrder()
+        {
+            var line = new Tva_Recup_ItemVM { Order = 1, Num_Facture = "F-7", NomFournisseur = "Fournisseur SA", FournisseurIdentifiantFiscale = "998877", Designation = "Achats", Date = new DateTime(2024, 2, 29), HT = 100, TVA = 20 };
+            line.DoSave(null);
+            var societe = new SocieteVM { IFS = "1234567", annee = 2024, periode = 2, Regime = 1 };
+            var declaration = new DeclarationReleveDeduction { Annee = societe.annee, Periode = societe.periode, Regime = societe.Regime, IdentifiantFiscal = societe.IFS };
+            declaration.releveDeductions.Add(new rd
+            {
+                Ordre = line.Order,
+                Numero = line.Num_Facture,
+                Fournisseur = new Fournisseurd { Nom = line.NomFournisseur, IdentifiantFiscale = line.FournisseurIdentifiantFiscale },
+                Designation = line.Designation,
+                _Date = line.Date,
+                Tva = line.TVA,
+                TTC = line.TTC,
+                Montant = line.HT
+            });
+
+            var root = XDocument.Parse(Export(declaration)).Root;
+
+            Assert.Equal(new[] { "identifiantFiscal", "annee", "periode", "regime", "releveDeductions" }, root.Elements().Select(e => e.Name.LocalName));
+            var rd = root.Element("releveDeductions").Element("rd");
+            Assert.Equal(new[] { "ord", "num", "des", "mht", "tva", "ttc", "refF", "tx", "prorata", "mp", "dpai", "dfac" }, rd.Elements().Select(e => e.Name.LocalName));
+            Assert.Equal("F-7", rd.Element("num").Value);
+            Assert.Equal("120", rd.Element("ttc").Value);
+            Assert.Equal("998877", rd.Element("refF").Element("if").Value);
+            Assert.Equal("2024-02-29", rd.Element("dfac").Value);
+            Assert.Equal("0001-01-01", rd.Element("dpai").Value);
+        }
+    }
+}
