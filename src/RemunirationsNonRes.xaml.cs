@@ -71,6 +71,7 @@ namespace SimpleEdi
                     var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read);
                     IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
                     DataSet result = excelReader.AsDataSet();
+                    excelReader.Close();
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     DataTable Quitances = result.Tables["Quitances"];
                     DataTable Remunerations = result.Tables["Remunerations"];
@@ -299,11 +300,11 @@ namespace SimpleEdi
         {
             Dictionary<string, int> listTauxByPercent = new Dictionary<string, int>();
             // Keys use a comma decimal and a percent sign, as the template cell text shows them,
-            // for example "10,00%" gives 15.
+            // for example "10,00%" gives 15. Only a whole key matches; any other text gives 0.
             listTauxByPercent.Add("5,00%", 16);
             listTauxByPercent.Add("10,00%", 15);
             listTauxByPercent.Add("0,00%", 23);
-            return listTauxByPercent.Where(a => a.Key.Contains(percent.Trim())).FirstOrDefault().Value;
+            return listTauxByPercent.Where(a => a.Key == percent.Trim()).FirstOrDefault().Value;
 
         }
     }

@@ -189,8 +189,8 @@ namespace SimpleEdi
                     foreach (DataRow row in dtTva.Rows)
                     {
                         // Rows 0 to 4 are the sheet's header. A row is read only when both column
-                        // 1 (invoice number) and column 3 are filled; other rows are skipped
-                        // without any error.
+                        // 1 (invoice number) and column 3 (supplier tax id) are filled; other rows
+                        // are skipped without any error.
                         if (dtTva.Rows.IndexOf(row) > 4 && !string.IsNullOrEmpty(row[1].ToString()) && !string.IsNullOrEmpty(row[3].ToString()))
                         {
                             Tva_Recup_ItemVM item = new Tva_Recup_ItemVM();
@@ -207,6 +207,11 @@ namespace SimpleEdi
 
                             if (!string.IsNullOrEmpty(row[1].ToString())) item.Num_Facture = row[1].ToString();
                             else Erreurs.Add(new Erreur { Page = "TVA", Champs = "N° Facture", Message = "Ce champ est oblégatoire la ligne " + (dtTva.Rows.IndexOf(row) + 1).ToString() });
+
+                            // The supplier's name and ICE are taken as they are, even when empty.
+                            item.FournisseurIdentifiantFiscale = row[3].ToString();
+                            item.NomFournisseur = row[4].ToString();
+                            item.ICE = row[5].ToString();
 
                             try
                             {
@@ -225,10 +230,9 @@ namespace SimpleEdi
 
                             try
                             {
-                                // float.Parse also uses the current culture, so the decimal
+                                // double.Parse also uses the current culture, so the decimal
                                 // separator must match it ("100,00" under French settings).
-                                // Columns 4, 5 and 8 are never read.
-                                item.HT = float.Parse(row[7].ToString());
+                                item.HT = double.Parse(row[7].ToString());
                             }
                             catch (Exception)
                             {
@@ -238,7 +242,17 @@ namespace SimpleEdi
 
                             try
                             {
-                                item.TVA = float.Parse(row[9].ToString());
+                                item.Taux = double.Parse(row[8].ToString());
+                            }
+                            catch (Exception)
+                            {
+                                Erreurs.Add(new Erreur { Page = "TVA", Champs = "Taux", Message = "renseigner le champ svp ou verifier le format valeur la ligne " + (dtTva.Rows.IndexOf(row) + 1).ToString() });
+
+                            }
+
+                            try
+                            {
+                                item.TVA = double.Parse(row[9].ToString());
                             }
                             catch (Exception)
                             {
@@ -247,12 +261,33 @@ namespace SimpleEdi
                             }
                             try
                             {
-                                item.TTC = float.Parse(row[10].ToString());
+                                item.TTC = double.Parse(row[10].ToString());
                             }
                             catch (Exception)
                             {
                                 Erreurs.Add(new Erreur { Page = "TVA", Champs = "Montant TTC", Message = "renseigner le champ svp ou verifier le format de la valeur ex : 100,00 la ligne " + (dtTva.Rows.IndexOf(row) + 1).ToString() });
 
+                            }
+                            try
+                            {
+                                item.Prorata = double.Parse(row[11].ToString());
+                            }
+                            catch (Exception)
+                            {
+                                Erreurs.Add(new Erreur { Page = "TVA", Champs = "Prorata", Message = "renseigner le champ svp ou verifier le format de la valeur ex : 100,00 la ligne " + (dtTva.Rows.IndexOf(row) + 1).ToString() });
+
+                            }
+
+                            if (TvaHelper.GetModePaiementByCode(row[12].ToString()) != null) item.ModePaiement = row[12].ToString().Trim();
+                            else Erreurs.Add(new Erreur { Page = "TVA", Champs = "Mode de paiement", Message = "renseigner le champ svp ou verifier le code (1 à 7) la ligne " + (dtTva.Rows.IndexOf(row) + 1).ToString() });
+
+                            try
+                            {
+                                item.DatePaiement = Convert.ToDateTime(row[13].ToString());
+                            }
+                            catch (Exception)
+                            {
+                                Erreurs.Add(new Erreur { Page = "TVA", Champs = "Date de paiement", Message = "renseigner le champ svp au verifier le format de la date ex : 10/01/2016 la ligne " + (dtTva.Rows.IndexOf(row) + 1).ToString() });
                             }
 
                             // A line is added even when some of its fields failed. Any error then
@@ -348,9 +383,13 @@ namespace SimpleEdi
                             {
                                 Ordre = item.Order,
                                 Numero = item.Num_Facture,
-                                Fournisseur = new Fournisseurd { Nom = item.NomFournisseur, IdentifiantFiscale = item.FournisseurIdentifiantFiscale },
+                                Fournisseur = new Fournisseurd { Nom = item.NomFournisseur, IdentifiantFiscale = item.FournisseurIdentifiantFiscale, ICE = item.ICE },
                                 Designation = item.Designation,
                                 _Date = item.Date,
+                                Taux_Tva = item.Taux,
+                                Prorata = item.Prorata,
+                                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(item.ModePaiement) ? (int?)null : int.Parse(item.ModePaiement) },
+                                _Date_Paiment = item.DatePaiement,
                                 Tva = item.TVA,
                                 TTC = item.TTC,
                                 Montant = item.HT
@@ -422,7 +461,8 @@ namespace SimpleEdi
         }
         private void SettingsCompany_Click(object sender, RoutedEventArgs e)
         {
-
+            new SocieteView(Societe).ShowDialog();
+            this.DataContext = Societe;
         }
 
         private void btnOpenFolder_Click(object sender, RoutedEventArgs e)
@@ -431,9 +471,23 @@ namespace SimpleEdi
         }
 
 
+        /// <summary>
+        /// Empties the lines, the errors and the company header, as when the window opened.
+        /// </summary>
         private void btnNewFolder_Click(object sender, RoutedEventArgs e)
         {
+            Societe = new SocieteVM();
+            items = new List<Tva_Recup_ItemVM>();
+            Erreurs.Clear();
+            this.DataContext = Societe;
+            btnXmlEdi.ClearValue(BackgroundProperty);
+            btnXmlEdi.IsEnabled = true;
+            ShowItems();
+        }
 
+        private void Quitter_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
         }
 
         private void DGTva_Recup_MouseDoubleClick(object sender, MouseButtonEventArgs e)

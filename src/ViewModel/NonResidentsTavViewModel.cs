@@ -271,7 +271,7 @@ namespace SimpleEdi.ViewModel
                             AdresseEtranger = AppHelper.GetStringValue(tableTab2, i, 2, false, sheetName, "Adresse à l'étranger"),
                             NIdentificationFiscale = AppHelper.GetStringValue(tableTab2, i, 3, false, sheetName, "N° IF"),
                             DatePaiement = AppHelper.GetDateValue(tableTab2, i, 4, true, sheetName, "Date de paiement"),
-                            MontantTva = AppHelper.GetDoubleValue(tableTab2, i, 5, true, sheetName, "Base imposable (HT)"),
+                            MontantTva = AppHelper.GetDoubleValue(tableTab2, i, 5, true, sheetName, "Montant TVA"),
                             BaseImposableHT = AppHelper.GetDoubleValue(tableTab2, i, 6, true, sheetName, "Base imposable (HT)"),
                             Taux = AppHelper.GetDoubleValue(tableTab2, i, 7, true, sheetName, "Taux de la taxe"),
                             TvaExigible = AppHelper.GetDoubleValue(tableTab2, i, 8, false, sheetName, "Tva exigible"),

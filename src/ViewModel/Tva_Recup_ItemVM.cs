@@ -13,9 +13,17 @@ namespace SimpleEdi.ViewModel
         public int Order { get; set; }
         public DateTime Date { get; set; }
         public string Designation { get; set; }
-        public float HT { get; set; }
-        public float TVA { get; set; }
-        public float TTC { get; set; }
+        public double HT { get; set; }
+        public double TVA { get; set; }
+        public double TTC { get; set; }
+        public string ICE { get; set; }
+        public double Taux { get; set; }
+        public double Prorata { get; set; }
+        /// <summary>
+        /// The payment mode's code, "1" to "7", as TvaHelper.GetListModePaiements lists them.
+        /// </summary>
+        public string ModePaiement { get; set; }
+        public DateTime DatePaiement { get; set; }
 
         /// <summary>
         /// Completes the line when the editor saves it: the amount with tax is the amount without

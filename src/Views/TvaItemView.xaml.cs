@@ -1,6 +1,7 @@
 namespace SimpleEdi.Views
 {
     #region
+    using SimpleEdi.Helper;
     using SimpleEdi.ViewModel;
     using System.Windows;
     
@@ -14,6 +15,7 @@ namespace SimpleEdi.Views
         public TvaItemView()
         {
             InitializeComponent();
+            cbModePaiement.ItemsSource = TvaHelper.GetListModePaiements();
             // A fresh, empty line to be filled in by the user.
             DataContext = viewmodel = new Tva_Recup_ItemVM();
 
@@ -22,6 +24,7 @@ namespace SimpleEdi.Views
         public TvaItemView(Tva_Recup_ItemVM item)
         {
             InitializeComponent();
+            cbModePaiement.ItemsSource = TvaHelper.GetListModePaiements();
             // The caller's instance is edited in place, so changes remain visible to it even
             // without saving.
             viewmodel = item;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
+using SimpleEdi.Helper;
 using SimpleEdi.Model;
 using SimpleEdi.ViewModel;
 using Xunit;
@@ -18,9 +19,10 @@ namespace SimpleEdi.Tests
             Assert.All(new[] { 8, 10, 12, 14, 16, 18 }, row => Assert.Equal(DBNull.Value, page.Rows[row][5]));
             Assert.Equal("Régime", page.Rows[14][4]);
             var lines = data.Tables["TVA"];
-            Assert.Equal(11, lines.Columns.Count);
+            Assert.Equal(14, lines.Columns.Count);
             Assert.Equal(new[] { "N° Facture", "Date de la facture" }, new[] { lines.Rows[3][1], lines.Rows[3][2] });
-            Assert.Equal(new[] { "Désignation", "Montant HT", "Montant de TVA", "Montant TTC" }, new[] { 6, 7, 9, 10 }.Select(column => lines.Rows[3][column]));
+            Assert.Equal(new[] { "IF du fournisseur", "Nom du fournisseur", "ICE du fournisseur", "Désignation", "Montant HT", "Taux", "Montant de TVA", "Montant TTC", "Prorata (%)", "Mode de paiement", "Date de paiement" }, Enumerable.Range(3, 11).Select(column => lines.Rows[3][column]));
+            Assert.All(TvaHelper.GetListModePaiements(), mode => Assert.Contains(mode.Value + " " + mode.Text, lines.Rows[4][12].ToString()));
             Assert.True(lines.Rows.Count > 5);
             Assert.Equal(2, data.Tables.Count);
         }
@@ -28,7 +30,7 @@ namespace SimpleEdi.Tests
         [Fact]
         public void TheDeclarationIsWrittenFromItsLinesWithRdElementsInOrder()
         {
-            var line = new Tva_Recup_ItemVM { Order = 1, Num_Facture = "F-7", NomFournisseur = "Fournisseur SA", FournisseurIdentifiantFiscale = "998877", Designation = "Achats", Date = new DateTime(2024, 2, 29), HT = 100, TVA = 20 };
+            var line = new Tva_Recup_ItemVM { Order = 1, Num_Facture = "F-7", NomFournisseur = "Fournisseur SA", FournisseurIdentifiantFiscale = "998877", Designation = "Achats", Date = new DateTime(2024, 2, 29), HT = 1000.1, TVA = 200, ICE = "001122334455667", Taux = 20, Prorata = 100, ModePaiement = "4", DatePaiement = new DateTime(2024, 3, 15) };
             line.DoSave(null);
             var societe = new SocieteVM { IFS = "1234567", annee = 2024, periode = 2, Regime = 1 };
             var declaration = new DeclarationReleveDeduction { Annee = societe.annee, Periode = societe.periode, Regime = societe.Regime, IdentifiantFiscal = societe.IFS };
@@ -36,9 +38,13 @@ namespace SimpleEdi.Tests
             {
                 Ordre = line.Order,
                 Numero = line.Num_Facture,
-                Fournisseur = new Fournisseurd { Nom = line.NomFournisseur, IdentifiantFiscale = line.FournisseurIdentifiantFiscale },
+                Fournisseur = new Fournisseurd { Nom = line.NomFournisseur, IdentifiantFiscale = line.FournisseurIdentifiantFiscale, ICE = line.ICE },
                 Designation = line.Designation,
                 _Date = line.Date,
+                Taux_Tva = line.Taux,
+                Prorata = line.Prorata,
+                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(line.ModePaiement) ? (int?)null : int.Parse(line.ModePaiement) },
+                _Date_Paiment = line.DatePaiement,
                 Tva = line.TVA,
                 TTC = line.TTC,
                 Montant = line.HT
@@ -50,10 +56,10 @@ namespace SimpleEdi.Tests
             var rd = root.Element("releveDeductions").Element("rd");
             Assert.Equal(new[] { "ord", "num", "des", "mht", "tva", "ttc", "refF", "tx", "prorata", "mp", "dpai", "dfac" }, rd.Elements().Select(e => e.Name.LocalName));
             Assert.Equal("F-7", rd.Element("num").Value);
-            Assert.Equal("120", rd.Element("ttc").Value);
-            Assert.Equal("998877", rd.Element("refF").Element("if").Value);
-            Assert.Equal("2024-02-29", rd.Element("dfac").Value);
-            Assert.Equal("0001-01-01", rd.Element("dpai").Value);
+            Assert.Equal("1000.1", rd.Element("mht").Value);
+            Assert.Equal("1200.1", rd.Element("ttc").Value);
+            Assert.Equal(new[] { "998877", "Fournisseur SA", "001122334455667" }, rd.Element("refF").Elements().Select(e => e.Value));
+            Assert.Equal(new[] { "20", "100", "4", "2024-03-15", "2024-02-29" }, new[] { "tx", "prorata", "mp", "dpai", "dfac" }.Select(name => rd.Element(name).Value));
         }
     }
 }
