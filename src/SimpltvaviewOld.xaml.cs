@@ -379,21 +379,7 @@ namespace SimpleEdi
 
                         foreach (var item in items)
                         {
-                            declarationDeduction.releveDeductions.Add(new rd
-                            {
-                                Ordre = item.Order,
-                                Numero = item.Num_Facture,
-                                Fournisseur = new Fournisseurd { Nom = item.NomFournisseur, IdentifiantFiscale = item.FournisseurIdentifiantFiscale, ICE = item.ICE },
-                                Designation = item.Designation,
-                                _Date = item.Date,
-                                Taux_Tva = item.Taux,
-                                Prorata = item.Prorata,
-                                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(item.ModePaiement) ? (int?)null : int.Parse(item.ModePaiement) },
-                                _Date_Paiment = item.DatePaiement,
-                                Tva = item.TVA,
-                                TTC = item.TTC,
-                                Montant = item.HT
-                            });
+                            declarationDeduction.releveDeductions.Add(item.ToReleveDeduction());
                         }
 
                         xs.Serialize(wr, declarationDeduction);

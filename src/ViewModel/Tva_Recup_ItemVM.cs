@@ -1,3 +1,4 @@
+using SimpleEdi.Model;
 using System;
 
 namespace SimpleEdi.ViewModel
@@ -32,6 +33,28 @@ namespace SimpleEdi.ViewModel
         public void DoSave(object obj)
         {
             TTC = HT + TVA;
+        }
+
+        /// <summary>
+        /// The line as the declaration's XML writes it; a line with no payment mode gets a nil id.
+        /// </summary>
+        public rd ToReleveDeduction()
+        {
+            return new rd
+            {
+                Ordre = Order,
+                Numero = Num_Facture,
+                Fournisseur = new Fournisseurd { Nom = NomFournisseur, IdentifiantFiscale = FournisseurIdentifiantFiscale, ICE = ICE },
+                Designation = Designation,
+                _Date = Date,
+                Taux_Tva = Taux,
+                Prorata = Prorata,
+                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(ModePaiement) ? (int?)null : int.Parse(ModePaiement) },
+                _Date_Paiment = DatePaiement,
+                Tva = TVA,
+                TTC = TTC,
+                Montant = HT
+            };
         }
     }
 }

@@ -34,21 +34,7 @@ namespace SimpleEdi.Tests
             line.DoSave(null);
             var societe = new SocieteVM { IFS = "1234567", annee = 2024, periode = 2, Regime = 1 };
             var declaration = new DeclarationReleveDeduction { Annee = societe.annee, Periode = societe.periode, Regime = societe.Regime, IdentifiantFiscal = societe.IFS };
-            declaration.releveDeductions.Add(new rd
-            {
-                Ordre = line.Order,
-                Numero = line.Num_Facture,
-                Fournisseur = new Fournisseurd { Nom = line.NomFournisseur, IdentifiantFiscale = line.FournisseurIdentifiantFiscale, ICE = line.ICE },
-                Designation = line.Designation,
-                _Date = line.Date,
-                Taux_Tva = line.Taux,
-                Prorata = line.Prorata,
-                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(line.ModePaiement) ? (int?)null : int.Parse(line.ModePaiement) },
-                _Date_Paiment = line.DatePaiement,
-                Tva = line.TVA,
-                TTC = line.TTC,
-                Montant = line.HT
-            });
+            declaration.releveDeductions.Add(line.ToReleveDeduction());
 
             var root = XDocument.Parse(Export(declaration)).Root;
 
