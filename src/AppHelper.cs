@@ -79,33 +79,34 @@ namespace SimpleEdi {
         {
             string outPathname = Path.GetDirectoryName(filename) + "\\" + Path.GetFileNameWithoutExtension(filename) + ".zip";
 
-            FileStream fsOut = File.Create(outPathname);
-            ZipOutputStream zipStream = new ZipOutputStream(fsOut);
-            FileInfo fi = new FileInfo(filename);
-            // Level 3 favours speed over size; the archive is still valid at any level from 0 to
-            // 9.
-            zipStream.SetLevel(3); 
-            string entryName = Path.GetFileName(filename);
-            entryName = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(entryName); // Removes drive from name and fixes slash direction
-            ICSharpCode.SharpZipLib.Zip.ZipEntry newEntry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(entryName);
-            newEntry.DateTime = fi.LastWriteTime; // Note the zip format stores 2 second granularity
-            newEntry.Size = fi.Length;
-
-            zipStream.PutNextEntry(newEntry);
-
-            // Zip the file in buffered chunks
-            // the "using" will close the stream even if an exception occurs
-            byte[] buffer = new byte[4096];
-            using (FileStream streamReader = File.OpenRead(filename))
+            using (FileStream fsOut = File.Create(outPathname))
+            using (ZipOutputStream zipStream = new ZipOutputStream(fsOut))
             {
-                ICSharpCode.SharpZipLib.Core.StreamUtils.Copy(streamReader, zipStream, buffer);
-            }
-            zipStream.CloseEntry();
+                FileInfo fi = new FileInfo(filename);
+                // Level 3 favours speed over size; the archive is still valid at any level from 0 to
+                // 9.
+                zipStream.SetLevel(3); 
+                string entryName = Path.GetFileName(filename);
+                entryName = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(entryName); // Removes drive from name and fixes slash direction
+                ICSharpCode.SharpZipLib.Zip.ZipEntry newEntry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(entryName);
+                newEntry.DateTime = fi.LastWriteTime; // Note the zip format stores 2 second granularity
+                newEntry.Size = fi.Length;
 
-            // The stream must own the file handle; otherwise Close would leave the output file
-            // open and locked.
-            zipStream.IsStreamOwner = true; // Makes the Close also Close the underlying stream
-            zipStream.Close();
+                zipStream.PutNextEntry(newEntry);
+
+                // Zip the file in buffered chunks
+                // the "using" will close the stream even if an exception occurs
+                byte[] buffer = new byte[4096];
+                using (FileStream streamReader = File.OpenRead(filename))
+                {
+                    ICSharpCode.SharpZipLib.Core.StreamUtils.Copy(streamReader, zipStream, buffer);
+                }
+                zipStream.CloseEntry();
+
+                // The stream owns the file handle, so Close also closes the archive file.
+                zipStream.IsStreamOwner = true; // Makes the Close also Close the underlying stream
+                zipStream.Close();
+            }
         }
 
         /// <summary>

@@ -32,7 +32,8 @@ namespace SimpleEdi
 
         /// <summary>
         /// The hub hides while a module runs. ShowDialog blocks until that module closes, and then
-        /// the hub is shown again. The same pattern is used by every module button.
+        /// the hub is shown again; if the module fails, the hub comes back and shows the error. The
+        /// same pattern is used by every module button.
         /// </summary>
         private void btnTva_Click(object sender, RoutedEventArgs e)
         {
@@ -42,7 +43,7 @@ namespace SimpleEdi
                 new SimplTVAViewOld().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void btnIR_Click(object sender, RoutedEventArgs e)
@@ -53,7 +54,7 @@ namespace SimpleEdi
                 new SimpleIRView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void btnLiasse_Fiscale_Click(object sender, RoutedEventArgs e)
@@ -64,7 +65,7 @@ namespace SimpleEdi
                 new SimplISView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void btnRemunirations_Click(object sender, RoutedEventArgs e)
@@ -75,7 +76,7 @@ namespace SimpleEdi
                 new SimplRemunTiers().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void btnNonResudantes_Click(object sender, RoutedEventArgs e)
@@ -86,7 +87,7 @@ namespace SimpleEdi
                 new RemunirationsNonRes().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         /// <summary>
@@ -179,9 +180,12 @@ namespace SimpleEdi
             // A null deserialisation result also lands in the catch.
             try
             {
-                var wc = new WebClient();
-                wc.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
-                string json = wc.DownloadString("https://www.nordvale.example/update/");
+                string json;
+                using (var wc = new WebClient())
+                {
+                    wc.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
+                    json = wc.DownloadString("https://www.nordvale.example/update/");
+                }
                 UpdateInfo updateInfo = JsonConvert.DeserializeObject<UpdateInfo>(json);
                 // The prompt appears only when the server's version is strictly greater than this
                 // build's.
@@ -250,7 +254,7 @@ namespace SimpleEdi
                 new LiasseSimplifieView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void BtnEtat_Click(object sender, RoutedEventArgs e)
@@ -261,7 +265,7 @@ namespace SimpleEdi
                 new EtatVenteView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void BtnProTax_Click(object sender, RoutedEventArgs e)
@@ -272,7 +276,7 @@ namespace SimpleEdi
                 new ProTaxView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void BtnDelaiPayment_Click(object sender, RoutedEventArgs e)
@@ -283,7 +287,7 @@ namespace SimpleEdi
                 new PaymentDeadLineView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void BtnNonResidentTav_Click(object sender, RoutedEventArgs e)
@@ -294,7 +298,7 @@ namespace SimpleEdi
                 new NonResidentsTavView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void BtnRasTva_Click(object sender, RoutedEventArgs e)
@@ -305,7 +309,7 @@ namespace SimpleEdi
                 new RasTavView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
 
         private void BtnRasClients_Click(object sender, RoutedEventArgs e)
@@ -316,7 +320,7 @@ namespace SimpleEdi
                 new RasTavClientsView().ShowDialog();
                 Show();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Show(); MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
     }
 }

@@ -38,12 +38,12 @@ namespace SimpleEdi
                 Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
                 saveFileDialog1.Filter = "Excel files (*.xlsm)|*.xlsm";
                 saveFileDialog1.ShowDialog();
-                // The template is read from embedded resources under this exact name, so renaming
-                // the resource breaks the download.
-                Stream str = FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesNonResidents_v1.xlsm");
                 if (!string.IsNullOrEmpty(saveFileDialog1.FileName))
                 {
-                    FileHelper.SaveFile(str, saveFileDialog1.FileName);
+                    // The template is read from embedded resources under this exact name, so
+                    // renaming the resource breaks the download.
+                    using (Stream str = FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesNonResidents_v1.xlsm"))
+                        FileHelper.SaveFile(str, saveFileDialog1.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     System.Diagnostics.Process.Start(saveFileDialog1.FileName);
                 }
@@ -59,6 +59,7 @@ namespace SimpleEdi
             {
                 txtFolder.Text = "";
                 Erreurs.Clear();
+                btnXmlEdi.IsEnabled = false;
                 // Each import starts from a fresh declaration and an empty error list, so nothing
                 // from a previous file is carried over.
                 declaration = new DeclarationRASnonResident();
@@ -68,10 +69,10 @@ namespace SimpleEdi
                 if (!string.IsNullOrEmpty(openFileDialog.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read);
-                    IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    DataSet result = excelReader.AsDataSet();
-                    excelReader.Close();
+                    DataSet result;
+                    using (var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
+                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        result = excelReader.AsDataSet();
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     DataTable Quitances = result.Tables["Quitances"];
                     DataTable Remunerations = result.Tables["Remunerations"];
@@ -207,9 +208,10 @@ namespace SimpleEdi
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                LoadingControl.Visibility = Visibility.Hidden;
+                MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
 
         }
@@ -230,7 +232,8 @@ namespace SimpleEdi
             {
                 Microsoft.Win32.SaveFileDialog saveFileDialog2 = new Microsoft.Win32.SaveFileDialog();
                 saveFileDialog2.Filter = "XML files (*.xml)|*.xml";
-                saveFileDialog2.ShowDialog();
+                if (saveFileDialog2.ShowDialog() != true)
+                    return;
                 LoadingControl.Visibility = Visibility.Visible;
                 var x = new XmlSerializer(typeof(DeclarationRASnonResident));
 
@@ -247,9 +250,10 @@ namespace SimpleEdi
                 }
                 LoadingControl.Visibility = Visibility.Hidden;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 LoadingControl.Visibility = Visibility.Hidden;
+                MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
          }
 
@@ -292,8 +296,8 @@ namespace SimpleEdi
             listProductByKind.Add("Commissions et honoraires", 7);
             listProductByKind.Add("Rémunérations des prestations de toute nature", 7);
             // Partial match on the label: a kind that is a substring of a longer label matches it.
-            // With no match, the result is 0.
-            return listProductByKind.Where(a => a.Key.Contains(kind)).FirstOrDefault().Value;
+            // An empty kind or no match gives 0.
+            return listProductByKind.Where(a => kind != "" && a.Key.Contains(kind)).FirstOrDefault().Value;
 
         }
         public static int GetIdOfTauxByPercent(string percent)

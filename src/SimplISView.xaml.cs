@@ -41,10 +41,10 @@ namespace SimpleEdi {
             {
                 var saveFileDialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel files (*.xlsx)|*.xlsx" };
                 saveFileDialog.ShowDialog();
-                Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Liasse_Fiscale.xlsx");
                 if (!String.IsNullOrEmpty(saveFileDialog.FileName))
                 {
-                    FileHelper.SaveFile(stream, saveFileDialog.FileName);
+                    using (Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Liasse_Fiscale.xlsx"))
+                        FileHelper.SaveFile(stream, saveFileDialog.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                     System.Diagnostics.Process.Start(saveFileDialog.FileName);
                 }

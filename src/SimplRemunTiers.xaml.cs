@@ -33,10 +33,10 @@ namespace SimpleEdi {
                 save_report_dialog.Filter = "Excel files (*.xlsx)|*.xlsx";
                 save_report_dialog.ShowDialog();
 
-                System.IO.Stream s = SimpleEdi.Helper.FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesTiers.xlsx");
                 if (!String.IsNullOrEmpty(save_report_dialog.FileName))
                 {
-                    SimpleEdi.Helper.FileHelper.SaveFile(s, save_report_dialog.FileName);
+                    using (System.IO.Stream s = SimpleEdi.Helper.FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesTiers.xlsx"))
+                        SimpleEdi.Helper.FileHelper.SaveFile(s, save_report_dialog.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                     System.Diagnostics.Process.Start(save_report_dialog.FileName);
                 }
@@ -55,6 +55,7 @@ namespace SimpleEdi {
             {
                 Erreurs.Clear();
                 txtFolder.Text = "";
+                btnXmlEdi.IsEnabled = false;
 
                 Microsoft.Win32.OpenFileDialog Openfile = new Microsoft.Win32.OpenFileDialog();
                 Openfile.Filter = "Fichiers Excel (*.xlsx)|*.xlsx";
@@ -63,10 +64,10 @@ namespace SimpleEdi {
                 if (!String.IsNullOrEmpty(Openfile.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    System.IO.FileStream file = System.IO.File.Open(Openfile.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                    Excel.IExcelDataReader excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(file);
-                    System.Data.DataSet result = excelReader.AsDataSet();
-                    file.Close();
+                    System.Data.DataSet result;
+                    using (System.IO.FileStream file = System.IO.File.Open(Openfile.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                    using (Excel.IExcelDataReader excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(file))
+                        result = excelReader.AsDataSet();
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     DataTable Remunerations = result.Tables["Remunerations"];
 
@@ -150,9 +151,10 @@ namespace SimpleEdi {
                     }
                 }
             }
-            catch (Exception )
+            catch (Exception ex)
             {
                 LoadingControl.Visibility = Visibility.Collapsed;
+                MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
         }
@@ -173,7 +175,8 @@ namespace SimpleEdi {
             {
                 Microsoft.Win32.SaveFileDialog save_report_dialog = new Microsoft.Win32.SaveFileDialog();
                 save_report_dialog.Filter = "XML files (*.xml)|*.xml";
-                save_report_dialog.ShowDialog();
+                if (save_report_dialog.ShowDialog() != true)
+                    return;
                 LoadingControl.Visibility = Visibility.Visible;
 
                 var serializer = new System.Xml.Serialization.XmlSerializer(typeof(DeclarationRVT));
@@ -187,10 +190,11 @@ namespace SimpleEdi {
                 }
                 LoadingControl.Visibility = Visibility.Collapsed;
             }
-            catch (Exception )
+            catch (Exception ex)
             {
 
                 LoadingControl.Visibility = Visibility.Collapsed;
+                MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }

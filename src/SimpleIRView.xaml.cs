@@ -67,12 +67,12 @@ namespace SimpleEdi
                 // The template is an embedded macro workbook, so the filter offers only .xlsm.
                 SaveFileDialog saveFileDialog = new SaveFileDialog { Filter = "Excel files (*.xlsm)|*.xlsm" };
                 saveFileDialog.ShowDialog();
-                Stream file = FileHelper.GetFileFormRessoureces(@"Gabarit.MiteNia_IR_Gabarit.xlsm");
 
                 // A cancelled dialog leaves FileName empty, so nothing is written.
                 if (!string.IsNullOrEmpty(saveFileDialog.FileName))
                 {
-                    FileHelper.SaveFile(file, saveFileDialog.FileName);
+                    using (Stream file = FileHelper.GetFileFormRessoureces(@"Gabarit.MiteNia_IR_Gabarit.xlsm"))
+                        FileHelper.SaveFile(file, saveFileDialog.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", @"Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     // Opens the saved template with the program associated with .xlsm files.
                     Process.Start(saveFileDialog.FileName);
@@ -91,18 +91,20 @@ namespace SimpleEdi
                 // Errors are cleared first, so the grid only lists problems from the file being
                 // imported.
                 Erreurs.Clear();
-                OpenFileDialog saveFileDialog = new OpenFileDialog { Filter = "Fichiers Excel (*.xls,*.xlsx,*.xlsm)|*.xls;*.xlsx;*.xlsm" };
+                btnXmlEdi.IsEnabled = false;
+                OpenFileDialog saveFileDialog = new OpenFileDialog { Filter = "Fichiers Excel (*.xlsx,*.xlsm)|*.xlsx;*.xlsm" };
                 saveFileDialog.ShowDialog();
 
                 // An empty FileName means the dialog was cancelled, and nothing is read.
                 if (!string.IsNullOrEmpty(saveFileDialog.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    FileStream stream = File.Open(saveFileDialog.FileName, FileMode.Open, FileAccess.Read);
                     // The OpenXml reader handles .xlsx and .xlsm. AsDataSet keeps every sheet row,
                     // so DataTable row indexes line up with the sheet's rows, counted from 0.
-                    IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    DataSet result = excelReader.AsDataSet();
+                    DataSet result;
+                    using (FileStream stream = File.Open(saveFileDialog.FileName, FileMode.Open, FileAccess.Read))
+                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        result = excelReader.AsDataSet();
 
                     // Sheets are looked up by their exact names. A renamed or missing sheet gives
                     // a null table, and the first access throws into the outer catch, which ends
@@ -271,7 +273,7 @@ namespace SimpleEdi
                                 {
                                     PersonnelPermanent.refSituationFamiliale = new RefSituationFamiliale
                                     {
-                                        code = Situation_familiales.FirstOrDefault(a => a.Key.Equals(row[9].ToString())).Value
+                                        code = Situation_familiales[row[9].ToString()]
                                     };
                                 }
                                 catch (Exception)
@@ -403,7 +405,7 @@ namespace SimpleEdi
                                         {
                                             el.refNatureElementExonere = new RefNatureElementExonere
                                             {
-                                                code = ElementsExoneres.FirstOrDefault(a => a.Key.Equals(row[index].ToString())).Value
+                                                code = ElementsExoneres[row[index].ToString()]
                                             };
                                         }
                                         catch (Exception)
@@ -1477,14 +1479,14 @@ namespace SimpleEdi
                                 {
                                     DetailPaiementTraitementSalaire.refMoyenPaiement = new RefMoyenPaiement
                                     {
-                                        code = Moyen_de_paiements.Where(a => a.Key.Equals(row[6].ToString())).FirstOrDefault().Value
+                                        code = Moyen_de_paiements[row[6].ToString()]
                                     };
                                 }
                                 catch (Exception)
                                 {
                                     Erreurs.Add(new Erreur
                                     {
-                                        Page = @"Permanents",
+                                        Page = @"Quitances",
                                         Champs = "Mode de Paiement",
                                         Message = "renseigner le champ svp " + (Quitances.Rows.IndexOf(row) + 1)
                                     });
@@ -1526,7 +1528,6 @@ namespace SimpleEdi
                     // Headcount covers only permanent, casual and intern rows.
                     traitement.effectifTotal =
                         traitement.nbrPersoOccasionnel + traitement.nbrPersoPermanent + traitement.nbrStagiaires;
-                    excelReader.Close();
 
                     DGIR_Erreus.ItemsSource = Erreurs;
                     DGIR_Erreus.UpdateLayout();
@@ -1569,9 +1570,8 @@ namespace SimpleEdi
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Filter = "XML files (*.xml)|*.xml";
-                // The dialog result is not checked, so cancelling leaves FileName empty. The
-                // StreamWriter then throws, and the catch only hides the overlay.
-                saveFileDialog.ShowDialog();
+                if (saveFileDialog.ShowDialog() != true)
+                    return;
 
                 LoadingControl.Visibility = Visibility.Visible;
                 XmlSerializer Serializer = new XmlSerializer(typeof(TraitementEtSalaire));
@@ -1591,9 +1591,10 @@ namespace SimpleEdi
 
                 LoadingControl.Visibility = Visibility.Collapsed;
             }
-            catch (Exception)
+            catch (Exception exp)
             {
                 LoadingControl.Visibility = Visibility.Collapsed;
+                MessageBox.Show(this, exp.Message, @"Erreur", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
     }

@@ -123,13 +123,13 @@ namespace SimpleEdi
                 openFileDialog.ShowDialog();
                 if (!string.IsNullOrEmpty(openFileDialog.FileName))
                 {
-                    FileStream stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read);
-                    IExcelDataReader excelReader;
-                    excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
                     // Every sheet is loaded without a header row, so the row and column indexes
                     // below are zero-based positions in the template. Row 8, column 5 is the sixth
                     // cell of the ninth row.
-                    DataSet dtSheets = excelReader.AsDataSet();
+                    DataSet dtSheets;
+                    using (FileStream stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
+                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        dtSheets = excelReader.AsDataSet();
 
                     var dtPrincipal = dtSheets.Tables["PagePrincipale"];
                     var dtTva = dtSheets.Tables["TVA"];
@@ -316,12 +316,6 @@ namespace SimpleEdi
 
 
 
-                    // The reader is closed only when no exception occurs. Any exception skips it
-                    // and the file stream stays open.
-                    excelReader.Close();
-
-
-
 
                     this.DataContext = Societe;
                     DGTva_Recup.ItemsSource = items;
@@ -364,9 +358,8 @@ namespace SimpleEdi
                 {
                     SaveFileDialog savefile = new SaveFileDialog();
                     savefile.Filter = "XML files (*.xml)|*.xml";
-                    // A cancelled dialog gives an empty FileName. The StreamWriter then throws and
-                    // the empty catch below ends the action silently.
-                    savefile.ShowDialog();
+                    if (savefile.ShowDialog() != true)
+                        return;
 
                     XmlSerializer xs = new XmlSerializer(typeof(DeclarationReleveDeduction));
                     using (StreamWriter wr = new StreamWriter(savefile.FileName))
@@ -395,9 +388,9 @@ namespace SimpleEdi
                     }
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(this, ex.Message, "Erreur", MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
             }
           
@@ -494,14 +487,11 @@ namespace SimpleEdi
                 savefile.Filter = "Excel files (*.xlsx)|*.xlsx";
                 savefile.ShowDialog();
 
-                // The resource stream is fetched even when the dialog was cancelled, and it is not
-                // disposed here.
-                Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Declaration_TVA_IDE.xlsx");
-
                 if (!string.IsNullOrEmpty(savefile.FileName))
                 {
                    
-                    FileHelper.SaveFile(stream, savefile.FileName);
+                    using (Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Declaration_TVA_IDE.xlsx"))
+                        FileHelper.SaveFile(stream, savefile.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk); 
                     Process.Start(savefile.FileName);
                 }

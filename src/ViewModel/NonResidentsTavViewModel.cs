@@ -149,10 +149,8 @@ namespace SimpleEdi.ViewModel
                     Filter = "XML files (*.xml)|*.xml",
                     FileName = $"EDI-Tva-Non-Residents-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                saveFileDialog.ShowDialog();
-                // ShowDialog's result is ignored; a cancel is detected only by an empty file name,
-                // which assumes the default name is not kept after cancelling.
-                if (string.IsNullOrEmpty(saveFileDialog.FileName))
+                // The default name survives a cancel, so only the dialog's result tells it.
+                if (saveFileDialog.ShowDialog() != true)
                 {
                     EndLoading();
                     return;
@@ -202,9 +200,10 @@ namespace SimpleEdi.ViewModel
                 StartLoading();
                 if (!string.IsNullOrEmpty(openFile.FileName))
                 {
-                    var stream = File.Open(openFile.FileName, FileMode.Open, FileAccess.Read);
-                    var reader = ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    var workbook = reader.AsDataSet();
+                    System.Data.DataSet workbook;
+                    using (var stream = File.Open(openFile.FileName, FileMode.Open, FileAccess.Read))
+                    using (var reader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        workbook = reader.AsDataSet();
                     // Sheets are looked up by name; a renamed or missing sheet gives a null table
                     // and the first read throws into the catch below.
                     var tableEntete = workbook.Tables["PagePrincipale"];
@@ -256,13 +255,13 @@ namespace SimpleEdi.ViewModel
                     sheetName = "TAB2";
 
 
-                    // Same layout as TAB1 but without the operation-nature column, so the rate and
-                    // VAT due sit in columns 6 and 7 for the skip test.
+                    // Same layout as TAB1 but with the VAT amount in place of the operation
+                    // nature, so the rate and VAT due sit in columns 7 and 8 for the skip test.
                     for (int i = 5; i < tableTab2.Rows.Count; i++)
                     {
                         if (string.IsNullOrWhiteSpace(AppHelper.GetStringValue(tableTab2, i, 1)) ||
-                            string.IsNullOrWhiteSpace(AppHelper.GetStringValue(tableTab2, i, 6)) ||
-                            string.IsNullOrWhiteSpace(AppHelper.GetStringValue(tableTab2, i, 7)))
+                            string.IsNullOrWhiteSpace(AppHelper.GetStringValue(tableTab2, i, 7)) ||
+                            string.IsNullOrWhiteSpace(AppHelper.GetStringValue(tableTab2, i, 8)))
                             continue;
 
                         var record = new NonResidentsRedevance
@@ -292,10 +291,6 @@ namespace SimpleEdi.ViewModel
                                 MessageBoxButton.OK, MessageBoxImage.Information);
                         _btnXmlEnabled = true;
                     }
-
-                    // Reached only when nothing above threw; an exception skips it and leaves the
-                    // file stream open.
-                    reader.Close();
                 }
             }
             catch (Exception ex)
@@ -324,12 +319,10 @@ namespace SimpleEdi.ViewModel
                     Filter = "Excel files (*.xlsx)|*.xlsx",
                     FileName = $"Gabarit-EDI-Tva-Non-Residents-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                saveFileDialog.ShowDialog();
-                // The resource is read even when the dialog is cancelled.
-                Stream stream = Helper.FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Tva_Non_Residents.xlsx");
-                if (!string.IsNullOrEmpty(saveFileDialog.FileName))
+                if (saveFileDialog.ShowDialog() == true)
                 {
-                    FileHelper.SaveFile(stream, saveFileDialog.FileName);
+                    using (Stream stream = Helper.FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Tva_Non_Residents.xlsx"))
+                        FileHelper.SaveFile(stream, saveFileDialog.FileName);
                     MessageBox.Show(Application.Current.MainWindow, "Votre Gabarit est bien enregistré ", "Enregistrés",
               MessageBoxButton.OK, MessageBoxImage.Information);
                     Process.Start(saveFileDialog.FileName);

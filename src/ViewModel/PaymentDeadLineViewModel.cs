@@ -85,9 +85,7 @@ namespace SimpleEdi.ViewModel
             set
             {
                 model.annee = value;
-                // Raises the change under "ExerciceFiscalAu", not "Annee", so bindings to Annee
-                // are not told of the new value.
-                RaisePropertyChanged("ExerciceFiscalAu");
+                RaisePropertyChanged("Annee");
             }
         }
 
@@ -142,8 +140,7 @@ namespace SimpleEdi.ViewModel
                     Filter = "XML files (*.xml)|*.xml",
                     FileName = $"EDI-Delais-Paie-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                saveFileDialog.ShowDialog();
-                if (string.IsNullOrEmpty(saveFileDialog.FileName))
+                if (saveFileDialog.ShowDialog() != true)
                 {
                     EndLoading();
                     return;
@@ -184,9 +181,10 @@ namespace SimpleEdi.ViewModel
                 StartLoading();
                 if (!string.IsNullOrEmpty(openFile.FileName))
                 {
-                    var stream = File.Open(openFile.FileName, FileMode.Open, FileAccess.Read);
-                    var reader = ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    var workbook = reader.AsDataSet();
+                    System.Data.DataSet workbook;
+                    using (var stream = File.Open(openFile.FileName, FileMode.Open, FileAccess.Read))
+                    using (var reader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        workbook = reader.AsDataSet();
                     var tableEntete = workbook.Tables["PagePrincipale"];
                     var tableTab1 = workbook.Tables["FacturesHorsDelai"];
 
@@ -257,8 +255,6 @@ namespace SimpleEdi.ViewModel
                                 MessageBoxButton.OK, MessageBoxImage.Information);
                         _btnXmlEnabled = true;
                     }
-
-                    reader.Close();
                 }
             }
             catch (Exception ex)
@@ -314,11 +310,10 @@ namespace SimpleEdi.ViewModel
                     Filter = "Excel files (*.xlsm)|*.xlsm",
                     FileName = $"Gabarit-Delai-Paiement-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                saveFileDialog.ShowDialog();
-                Stream stream = Helper.FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Delai_Paiement.xlsm");
-                if (!string.IsNullOrEmpty(saveFileDialog.FileName))
+                if (saveFileDialog.ShowDialog() == true)
                 {
-                    FileHelper.SaveFile(stream, saveFileDialog.FileName);
+                    using (Stream stream = Helper.FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Delai_Paiement.xlsm"))
+                        FileHelper.SaveFile(stream, saveFileDialog.FileName);
                     MessageBox.Show(Application.Current.MainWindow, "Votre Gabarit est bien enregistré", "Enregistré",MessageBoxButton.OK, MessageBoxImage.Information);
                     Process.Start(saveFileDialog.FileName);
                 }

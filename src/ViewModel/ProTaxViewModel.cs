@@ -130,7 +130,11 @@ namespace SimpleEdi.ViewModel
                         Filter = "XML files (*.xml)|*.xml",
                         FileName = $"EDI-Tax-Pro-{DateTime.Now:yy_MM_dd_HH_mm}"
                     };
-                    saveFileDialog.ShowDialog();
+                    if (saveFileDialog.ShowDialog() != true)
+                    {
+                        EndLoading();
+                        return;
+                    }
                     // The serializer writes every public member of DecElementImposable, so the
                     // field names there become the XML element names.
                     XmlSerializer serializerXml = new XmlSerializer(typeof(DecElementImposable));
@@ -177,9 +181,10 @@ namespace SimpleEdi.ViewModel
                 // and the export stays disabled.
                 if (!string.IsNullOrEmpty(openFileDialog.FileName))
                 {
-                    var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read);
-                    var excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    var data = excelReader.AsDataSet();
+                    DataSet data;
+                    using (var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
+                    using (var excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        data = excelReader.AsDataSet();
                     // Sheets are found by name, so the template tabs must keep the names
                     // PagePrincipale, TAB01, TAB02 and TAB03.
                     DataTable dataTablePrincipal = data.Tables["PagePrincipale"];
@@ -282,7 +287,6 @@ namespace SimpleEdi.ViewModel
                         MessageBox.Show(Application.Current.MainWindow, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                         _btnXmlEnabled = true;
                     }
-                    excelReader.Close();
                 }
             }
             catch (Exception ex)
@@ -301,16 +305,14 @@ namespace SimpleEdi.ViewModel
                     Filter = "Excel files (*.xlsx)|*.xlsx",
                     FileName = $"Gabarit-Tax-Pro-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                saveFileDialog.ShowDialog();
-                // The blank template is an embedded resource. Its name must match the project
-                // folder and file, or no stream is found.
-                Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_TP.xlsx");
-                // The template is written only when a path was chosen. Cancelling the dialog
-                // leaves FileName empty, and then nothing is saved.
-                if (!string.IsNullOrEmpty(saveFileDialog.FileName))
+                // The template is written only when a path was chosen. The default name stays
+                // set after a cancel, so only the dialog's result tells it.
+                if (saveFileDialog.ShowDialog() == true)
                 {
-
-                    Helper.FileHelper.SaveFile(stream, saveFileDialog.FileName);
+                    // The blank template is an embedded resource. Its name must match the project
+                    // folder and file, or no stream is found.
+                    using (Stream stream = FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_TP.xlsx"))
+                        Helper.FileHelper.SaveFile(stream, saveFileDialog.FileName);
                     MessageBox.Show(Application.Current.MainWindow, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                     // Opening the saved file relies on the shell's default program for .xlsx
                     // files.
@@ -325,8 +327,8 @@ namespace SimpleEdi.ViewModel
 
         /// <summary>
         /// Keys must match the cell text exactly, including case, accents and punctuation, or the
-        /// lookup returns an empty code. The land, equipment and disposal tables all share this one
-        /// map.
+        /// lookup returns an empty code and records an error. The land, equipment and disposal
+        /// tables all share this one map.
         /// </summary>
         private static readonly Dictionary<string, string> RefCodes = new Dictionary<string, string>
         {
@@ -349,9 +351,12 @@ namespace SimpleEdi.ViewModel
 
         private string GetRefCode(string key)
         {
-            // A label that is not in RefCodes yields an empty code rather than an exception. No
-            // error is added for it here.
-            return RefCodes.TryGetValue(key, out var code) ? code : string.Empty;
+            // A label that is not in RefCodes yields an empty code and an error, which blocks the
+            // export.
+            if (RefCodes.TryGetValue(key, out var code))
+                return code;
+            ListErreurs.Add(new Erreur { Champs = key, Message = "Valeur non reconnue, choisir une valeur de la liste" });
+            return string.Empty;
         }
     }
 }

@@ -128,10 +128,12 @@ namespace SimpleEdi.ViewModel
                         Filter = "XML files (*.xml)|*.xml",
                         FileName = $"EDI-Gabarit-Ras-Tva-clients-{DateTime.Now:yy_MM_dd_HH_mm}"
                     };
-                    // The dialog result is not checked, so a cancelled dialog leaves FileName
-                    // empty and the StreamWriter below throws; the catch turns that into an error
-                    // message.
-                    dialog.ShowDialog();
+                    // The default name survives a cancel, so only the dialog's result tells it.
+                    if (dialog.ShowDialog() != true)
+                    {
+                        EndLoading();
+                        return;
+                    }
                     var xsSubmit = new XmlSerializer(typeof(DeclarationReleveRetenueSource));
 
                     using (var sww = new StreamWriter(dialog.FileName))
@@ -169,9 +171,10 @@ namespace SimpleEdi.ViewModel
 
                 if (!string.IsNullOrEmpty(dialog.FileName))
                 {
-                    var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read);
-                    var excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    var result = excelReader.AsDataSet();
+                    System.Data.DataSet result;
+                    using (var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read))
+                    using (var excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        result = excelReader.AsDataSet();
                     // Sheet names must match the template exactly; a missing sheet yields null and
                     // the first read throws, which the catch reports.
                     var Pagetable = result.Tables["PagePrincipale"];
@@ -226,9 +229,6 @@ namespace SimpleEdi.ViewModel
                         System.Windows.MessageBox.Show(System.Windows.Application.Current.MainWindow, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                         _btnXmlEnabled = true;
                     }
-                    // Only the reader is closed, and only on the success path; if a read throws,
-                    // the reader and the stream stay open until collected.
-                    excelReader.Close();
                 }
             }
             catch (Exception e)
@@ -248,7 +248,7 @@ namespace SimpleEdi.ViewModel
         {
             // The cell holds a fraction: 0.2 * 100 gives 20. The cast truncates, so a floating
             // error such as 0.07 * 100 = 7.000000000000001 is harmless, but a value just below,
-            // such as 13.999, becomes 13. Unlisted rates, 14 among them, fall back to 20.
+            // such as 13.999, becomes 13. Unlisted rates, 14 among them, are reported as errors.
             switch ((int)(refTva * 100))
             {
                 case 8: return CTauxTvaType.Item8;
@@ -260,7 +260,10 @@ namespace SimpleEdi.ViewModel
                 case 15: return CTauxTvaType.Item15;
                 case 16: return CTauxTvaType.Item16;
                 case 18: return CTauxTvaType.Item18;
-                default: return CTauxTvaType.Item20;
+                case 20: return CTauxTvaType.Item20;
+                default:
+                    ListErreurs.Add(new Erreur { Page = "RAS TVA", Champs = "Taux TVA", Message = $"Taux non prévu : {(int)(refTva * 100)} %" });
+                    return CTauxTvaType.Item20;
             }
         }
 
@@ -305,13 +308,10 @@ namespace SimpleEdi.ViewModel
                     Filter = "Excel files (*.xlsx)|*.xlsx",
                     FileName = $"Gabarit-EDI-Gabarit-Ras-Tva-clients-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                dialog.ShowDialog();
-                // The embedded resource is loaded before the cancel check, so it is read even when
-                // the user cancels.
-                var fileStream = FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Ras_Tva_clients.xlsx");
-                if (!string.IsNullOrEmpty(dialog.FileName))
+                if (dialog.ShowDialog() == true)
                 {
-                    FileHelper.SaveFile(fileStream, dialog.FileName);
+                    using (var fileStream = FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Ras_Tva_clients.xlsx"))
+                        FileHelper.SaveFile(fileStream, dialog.FileName);
                     MessageBox.Show(Application.Current.MainWindow, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                     Process.Start(dialog.FileName);
                 }

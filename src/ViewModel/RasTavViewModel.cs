@@ -123,9 +123,12 @@ namespace SimpleEdi.ViewModel
                         Filter = "XML files (*.xml)|*.xml",
                         FileName = $"EDI-Gabarit-Ras-Tva-fournisseurs-{DateTime.Now:yy_MM_dd_HH_mm}"
                     };
-                    // The dialog result is not checked; on cancel FileName is empty and the writer
-                    // throws into the catch below.
-                    dialog.ShowDialog();
+                    // The default name survives a cancel, so only the dialog's result tells it.
+                    if (dialog.ShowDialog() != true)
+                    {
+                        EndLoading();
+                        return;
+                    }
                     var xsSubmit = new XmlSerializer(typeof(VersementRetenueSources));
 
                     using (var sww = new StreamWriter(dialog.FileName))
@@ -163,9 +166,10 @@ namespace SimpleEdi.ViewModel
 
                 if (!string.IsNullOrEmpty(dialog.FileName))
                 {
-                    var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read);
-                    var excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
-                    var result = excelReader.AsDataSet();
+                    System.Data.DataSet result;
+                    using (var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read))
+                    using (var excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
+                        result = excelReader.AsDataSet();
                     // Uses the same sheet names and header cells as the client template; a missing
                     // sheet causes a null reference, which the catch reports.
                     var Pagetable = result.Tables["PagePrincipale"];
@@ -212,7 +216,6 @@ namespace SimpleEdi.ViewModel
                         System.Windows.MessageBox.Show(System.Windows.Application.Current.MainWindow, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                         _btnXmlEnabled = true;
                     }
-                    excelReader.Close();
                 }
             }
             catch (Exception e)
@@ -231,7 +234,7 @@ namespace SimpleEdi.ViewModel
         private TauxTvaType GetRefTva(double refTva)
         {
             // The rate is a fraction scaled by 100 and truncated, so 0.1 gives 10; rates outside
-            // the list, such as 13 or 14, fall back to 20.
+            // the list, such as 13 or 14, are reported as errors.
             switch ((int)(refTva * 100))
             {
                 case 8: return TauxTvaType.Item8;
@@ -242,7 +245,10 @@ namespace SimpleEdi.ViewModel
                 case 15: return TauxTvaType.Item15;
                 case 16: return TauxTvaType.Item16;
                 case 18: return TauxTvaType.Item18;
-                default: return TauxTvaType.Item20;
+                case 20: return TauxTvaType.Item20;
+                default:
+                    ListErreurs.Add(new Erreur { Page = "RAS TVA", Champs = "Taux TVA", Message = $"Taux non prévu : {(int)(refTva * 100)} %" });
+                    return TauxTvaType.Item20;
             }
         }
 
@@ -274,13 +280,10 @@ namespace SimpleEdi.ViewModel
                     Filter = "Excel files (*.xlsx)|*.xlsx",
                     FileName = $"Gabarit-EDI-Gabarit-Ras-Tva-fournisseurs-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                dialog.ShowDialog();
-                // Loaded before the cancel check, so the resource is opened even when no file is
-                // chosen.
-                var fileStream = FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Ras_Tva.xlsx");
-                if (!string.IsNullOrEmpty(dialog.FileName))
+                if (dialog.ShowDialog() == true)
                 {
-                    FileHelper.SaveFile(fileStream, dialog.FileName);
+                    using (var fileStream = FileHelper.GetFileFormRessoureces("Gabarit.Gabarit_Ras_Tva.xlsx"))
+                        FileHelper.SaveFile(fileStream, dialog.FileName);
                     MessageBox.Show(Application.Current.MainWindow, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                     Process.Start(dialog.FileName);
                 }

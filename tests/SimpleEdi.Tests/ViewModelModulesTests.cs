@@ -48,6 +48,7 @@ namespace SimpleEdi.Tests
             var offered = Enumerable.Range(30, 6).SelectMany(column => ListValues(data.Tables["PagePrincipale"], column));
             Assert.All(offered, label => Assert.NotEqual("", Invoke<string>(viewModel, "GetRefCode", label)));
             Assert.Equal("", Invoke<string>(viewModel, "GetRefCode", "terrains"));
+            Assert.Equal("terrains", Assert.Single(AppContext.ListErreurs).Champs);
 
             var root = Export(new DecElementImposable
             {
@@ -87,6 +88,10 @@ namespace SimpleEdi.Tests
             Assert.Equal(4, Invoke<int>(viewModel, "GetModePayment", "Virement"));
             Assert.Equal(1, Invoke<int>(viewModel, "GetModePayment", "virement"));
             Assert.Equal(DeclarationDelaiPaiementActivite.Item2, Invoke<DeclarationDelaiPaiementActivite>(viewModel, "GetActivity", "normale"));
+            var raised = new List<string>();
+            viewModel.PropertyChanged += (sender, args) => raised.Add(args.PropertyName);
+            viewModel.Annee = 2024;
+            Assert.Equal(new[] { "Annee" }, raised);
 
             var root = Export(new DeclarationDelaiPaiement
             {
@@ -144,7 +149,9 @@ namespace SimpleEdi.Tests
             Assert.Equal(3, Invoke<int>(viewModel, "GetRefNatureOperation", new object[] { null }));
             Assert.Equal(1, Invoke<int>(viewModel, "GetRegime", "Trimestriel"));
             Assert.Equal(TauxTvaType.Item10, Invoke<TauxTvaType>(viewModel, "GetRefTva", 0.1));
+            Assert.Empty(AppContext.ListErreurs);
             Assert.Equal(TauxTvaType.Item20, Invoke<TauxTvaType>(viewModel, "GetRefTva", 0.14));
+            Assert.Equal("Taux non prévu : 14 %", Assert.Single(AppContext.ListErreurs).Message);
             Assert.Equal(TauxRetenuType.Item100, Invoke<TauxRetenuType>(viewModel, "GetRefRetenu", 0));
 
             var root = Export(new VersementRetenueSources
@@ -176,6 +183,8 @@ namespace SimpleEdi.Tests
             Assert.Equal(6, Invoke<int>(viewModel, "GetRefNatureOperation", "Vente de travaux"));
             Assert.Equal(2, Invoke<int>(viewModel, "GetRegime", "Trimestriel"));
             Assert.Equal(CTauxTvaType.Item13, Invoke<CTauxTvaType>(viewModel, "GetRefTva", 0.13));
+            Invoke<CTauxTvaType>(viewModel, "GetRefTva", 0.07);
+            Assert.Equal("Taux TVA", Assert.Single(AppContext.ListErreurs).Champs);
 
             var root = Export(new DeclarationReleveRetenueSource
             {

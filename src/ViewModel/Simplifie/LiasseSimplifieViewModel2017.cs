@@ -69,11 +69,10 @@ namespace SimpleEdi.ViewModel.Simplifie
                     Filter = "Excel files (*.xlsx)|*.xlsx",
                     FileName = $"Gabarit-Liasse-Simplifiee-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                dialog.ShowDialog();
-                var stream = FileHelper.GetFileFormRessoureces("Gabarit.Liasse_Fiscale_Simplifiee.xlsx");
-                if (!string.IsNullOrEmpty(dialog.FileName))
+                if (dialog.ShowDialog() == true)
                 {
-                    FileHelper.SaveFile(stream, dialog.FileName);
+                    using (var stream = FileHelper.GetFileFormRessoureces("Gabarit.Liasse_Fiscale_Simplifiee.xlsx"))
+                        FileHelper.SaveFile(stream, dialog.FileName);
                     MessageBox.Show(Application.Current.MainWindow, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
                     Process.Start(dialog.FileName);
                 }
@@ -131,8 +130,7 @@ namespace SimpleEdi.ViewModel.Simplifie
                     Filter = "XML files (*.xml)|*.xml",
                     FileName = $"EDI-Liasse-Simplifiee-{DateTime.Now:yy_MM_dd_HH_mm}"
                 };
-                dialog.ShowDialog();
-                if (!string.IsNullOrEmpty(dialog.FileName))
+                if (dialog.ShowDialog() == true)
                 {
                     using (var writer = new StreamWriter(dialog.FileName))
                         new XmlSerializer(typeof(Liasse)).Serialize(writer, model);
