@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using SimpleEdi.Model;
 using SimpleEdi.Helper;
 using System.Xml.Serialization;
-using Excel;
 
 namespace SimpleEdi
 {
@@ -69,10 +68,7 @@ namespace SimpleEdi
                 if (!string.IsNullOrEmpty(openFileDialog.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    DataSet result;
-                    using (var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
-                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        result = excelReader.AsDataSet();
+                    DataSet result = FileHelper.ReadWorkbook(openFileDialog.FileName);
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     DataTable Quitances = result.Tables["Quitances"];
                     DataTable Remunerations = result.Tables["Remunerations"];

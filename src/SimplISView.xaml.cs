@@ -70,9 +70,7 @@ namespace SimpleEdi {
                 if (!String.IsNullOrEmpty(openFileDialog.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    DataSet result;
-                    using (var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
-                        result = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream).AsDataSet();
+                    DataSet result = FileHelper.ReadWorkbook(openFileDialog.FileName);
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     string sheetName = "Page Principale";
                     lbCompany.Text = PagePrincipale.GetStringValue(8, 5);

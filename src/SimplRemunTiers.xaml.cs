@@ -64,10 +64,7 @@ namespace SimpleEdi {
                 if (!String.IsNullOrEmpty(Openfile.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    System.Data.DataSet result;
-                    using (System.IO.FileStream file = System.IO.File.Open(Openfile.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-                    using (Excel.IExcelDataReader excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(file))
-                        result = excelReader.AsDataSet();
+                    System.Data.DataSet result = SimpleEdi.Helper.FileHelper.ReadWorkbook(Openfile.FileName);
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     DataTable Remunerations = result.Tables["Remunerations"];
 

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Xml.Serialization;
-using Excel;
 using Microsoft.Win32;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
@@ -101,10 +100,7 @@ namespace SimpleEdi
                     LoadingControl.Visibility = Visibility.Visible;
                     // The OpenXml reader handles .xlsx and .xlsm. AsDataSet keeps every sheet row,
                     // so DataTable row indexes line up with the sheet's rows, counted from 0.
-                    DataSet result;
-                    using (FileStream stream = File.Open(saveFileDialog.FileName, FileMode.Open, FileAccess.Read))
-                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        result = excelReader.AsDataSet();
+                    DataSet result = FileHelper.ReadWorkbook(saveFileDialog.FileName);
 
                     // Sheets are looked up by their exact names. A renamed or missing sheet gives
                     // a null table, and the first access throws into the outer catch, which ends

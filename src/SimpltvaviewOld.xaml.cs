@@ -1,7 +1,6 @@
 namespace SimpleEdi
 {
     #region
-    using Excel;
     using ICSharpCode.SharpZipLib.Core;
     using ICSharpCode.SharpZipLib.Zip;
     using Microsoft.Win32;
@@ -126,10 +125,7 @@ namespace SimpleEdi
                     // Every sheet is loaded without a header row, so the row and column indexes
                     // below are zero-based positions in the template. Row 8, column 5 is the sixth
                     // cell of the ninth row.
-                    DataSet dtSheets;
-                    using (FileStream stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
-                    using (IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        dtSheets = excelReader.AsDataSet();
+                    DataSet dtSheets = FileHelper.ReadWorkbook(openFileDialog.FileName);
 
                     var dtPrincipal = dtSheets.Tables["PagePrincipale"];
                     var dtTva = dtSheets.Tables["TVA"];

@@ -1,5 +1,6 @@
 namespace SimpleEdi.Helper
 {
+    using System.Data;
     using System.IO;
     using System.Reflection;
 
@@ -22,6 +23,17 @@ namespace SimpleEdi.Helper
             {
                 file.CopyTo(outStream);
             }
+        }
+
+        /// <summary>
+        /// Reads the workbook at path through the Excel reader, one table per sheet, and closes the
+        /// file on every path, so a failed read leaves it unlocked.
+        /// </summary>
+        internal static DataSet ReadWorkbook(string path)
+        {
+            using (var stream = File.Open(path, FileMode.Open, FileAccess.Read))
+            using (var reader = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream))
+                return reader.AsDataSet();
         }
     }
 }

@@ -1,4 +1,3 @@
-using Excel;
 using Microsoft.Win32;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
@@ -200,10 +199,7 @@ namespace SimpleEdi.ViewModel
                 StartLoading();
                 if (!string.IsNullOrEmpty(openFile.FileName))
                 {
-                    System.Data.DataSet workbook;
-                    using (var stream = File.Open(openFile.FileName, FileMode.Open, FileAccess.Read))
-                    using (var reader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        workbook = reader.AsDataSet();
+                    var workbook = FileHelper.ReadWorkbook(openFile.FileName);
                     // Sheets are looked up by name; a renamed or missing sheet gives a null table
                     // and the first read throws into the catch below.
                     var tableEntete = workbook.Tables["PagePrincipale"];

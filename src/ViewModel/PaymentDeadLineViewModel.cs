@@ -1,4 +1,3 @@
-using Excel;
 using Microsoft.Win32;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
@@ -181,10 +180,7 @@ namespace SimpleEdi.ViewModel
                 StartLoading();
                 if (!string.IsNullOrEmpty(openFile.FileName))
                 {
-                    System.Data.DataSet workbook;
-                    using (var stream = File.Open(openFile.FileName, FileMode.Open, FileAccess.Read))
-                    using (var reader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        workbook = reader.AsDataSet();
+                    var workbook = FileHelper.ReadWorkbook(openFile.FileName);
                     var tableEntete = workbook.Tables["PagePrincipale"];
                     var tableTab1 = workbook.Tables["FacturesHorsDelai"];
 

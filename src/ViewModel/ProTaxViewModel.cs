@@ -181,10 +181,7 @@ namespace SimpleEdi.ViewModel
                 // and the export stays disabled.
                 if (!string.IsNullOrEmpty(openFileDialog.FileName))
                 {
-                    DataSet data;
-                    using (var stream = File.Open(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
-                    using (var excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        data = excelReader.AsDataSet();
+                    var data = FileHelper.ReadWorkbook(openFileDialog.FileName);
                     // Sheets are found by name, so the template tabs must keep the names
                     // PagePrincipale, TAB01, TAB02 and TAB03.
                     DataTable dataTablePrincipal = data.Tables["PagePrincipale"];

@@ -1,4 +1,3 @@
-using Excel;
 using Microsoft.Win32;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
@@ -171,10 +170,7 @@ namespace SimpleEdi.ViewModel
 
                 if (!string.IsNullOrEmpty(dialog.FileName))
                 {
-                    System.Data.DataSet result;
-                    using (var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read))
-                    using (var excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        result = excelReader.AsDataSet();
+                    var result = FileHelper.ReadWorkbook(dialog.FileName);
                     // Sheet names must match the template exactly; a missing sheet yields null and
                     // the first read throws, which the catch reports.
                     var Pagetable = result.Tables["PagePrincipale"];

@@ -1,4 +1,3 @@
-using Excel;
 using Microsoft.Win32;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
@@ -166,10 +165,7 @@ namespace SimpleEdi.ViewModel
 
                 if (!string.IsNullOrEmpty(dialog.FileName))
                 {
-                    System.Data.DataSet result;
-                    using (var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read))
-                    using (var excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream))
-                        result = excelReader.AsDataSet();
+                    var result = FileHelper.ReadWorkbook(dialog.FileName);
                     // Uses the same sheet names and header cells as the client template; a missing
                     // sheet causes a null reference, which the catch reports.
                     var Pagetable = result.Tables["PagePrincipale"];

@@ -1,4 +1,3 @@
-using Excel;
 using Microsoft.Win32;
 using SimpleEdi.Helper;
 using SimpleEdi.Model;
@@ -94,9 +93,7 @@ namespace SimpleEdi.ViewModel.Simplifie
                 StartLoading();
                 if (!string.IsNullOrEmpty(dialog.FileName))
                 {
-                    DataSet result;
-                    using (var stream = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read))
-                        result = ExcelReaderFactory.CreateOpenXmlReader(stream).AsDataSet();
+                    DataSet result = FileHelper.ReadWorkbook(dialog.FileName);
                     var pageTable = result.Tables["PagePrincipale"];
                     string sheetName = "Page Principale";
                     RaisonSociale = AppHelper.GetStringValue(pageTable, 8, 5);
