@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Input;
 using System.Windows.Media;
 using System.IO;
 using System.Data;
@@ -34,17 +31,17 @@ namespace SimpleEdi
         {
             try
             {
-                Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
-                saveFileDialog1.Filter = "Excel files (*.xlsm)|*.xlsm";
-                saveFileDialog1.ShowDialog();
-                if (!string.IsNullOrEmpty(saveFileDialog1.FileName))
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+                saveFileDialog.Filter = "Excel files (*.xlsm)|*.xlsm";
+                saveFileDialog.ShowDialog();
+                if (!string.IsNullOrEmpty(saveFileDialog.FileName))
                 {
                     // The template is read from embedded resources under this exact name, so
                     // renaming the resource breaks the download.
                     using (Stream str = FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesNonResidents_v1.xlsm"))
-                        FileHelper.SaveFile(str, saveFileDialog1.FileName);
+                        FileHelper.SaveFile(str, saveFileDialog.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    System.Diagnostics.Process.Start(saveFileDialog1.FileName);
+                    System.Diagnostics.Process.Start(saveFileDialog.FileName);
                 }
             }
             catch (Exception ex)
@@ -226,22 +223,22 @@ namespace SimpleEdi
 
             try
             {
-                Microsoft.Win32.SaveFileDialog saveFileDialog2 = new Microsoft.Win32.SaveFileDialog();
-                saveFileDialog2.Filter = "XML files (*.xml)|*.xml";
-                if (saveFileDialog2.ShowDialog() != true)
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+                saveFileDialog.Filter = "XML files (*.xml)|*.xml";
+                if (saveFileDialog.ShowDialog() != true)
                     return;
                 LoadingControl.Visibility = Visibility.Visible;
                 var x = new XmlSerializer(typeof(DeclarationRASnonResident));
 
                 // The writer must be closed before CompressFile so the whole XML has been flushed
                 // to disk.
-                using (var sww = new StreamWriter(saveFileDialog2.FileName))
+                using (var sww = new StreamWriter(saveFileDialog.FileName))
                 {
                     x.Serialize(sww, declaration);
                     sww.Close();
-                    AppHelper.CompressFile(saveFileDialog2.FileName);
+                    AppHelper.CompressFile(saveFileDialog.FileName);
                     MessageBox.Show(this, "Votre fichiers XML est bien construit ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    System.Diagnostics.Process.Start(saveFileDialog2.FileName);
+                    System.Diagnostics.Process.Start(saveFileDialog.FileName);
                     
                 }
                 LoadingControl.Visibility = Visibility.Hidden;

@@ -1,5 +1,3 @@
-#pragma warning disable 1591
-
 using System;
 using System.Data;
 using System.IO;
@@ -12,10 +10,7 @@ using SimpleEdi.Model.Normal;
 namespace SimpleEdi {
     
     
-    /// <summary>
-    /// SimplISView
-    /// </summary>
-    public partial class SimplISView : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class SimplISView : Window {
 
         /// <summary>
         /// The full return read by the last import; btnXmlEdi_Click writes it.
@@ -112,20 +107,20 @@ namespace SimpleEdi {
             }
             try
             {
-                Microsoft.Win32.SaveFileDialog save_report_dialog = new Microsoft.Win32.SaveFileDialog();
-                save_report_dialog.Filter = "XML files (*.xml)|*.xml";
-                save_report_dialog.ShowDialog();
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+                saveFileDialog.Filter = "XML files (*.xml)|*.xml";
+                saveFileDialog.ShowDialog();
                 LoadingControl.Visibility = Visibility.Visible;
-                if (!String.IsNullOrEmpty(save_report_dialog.FileName))
+                if (!String.IsNullOrEmpty(saveFileDialog.FileName))
                 {
                     var serializer = new System.Xml.Serialization.XmlSerializer(typeof(SimpleEdi.Model.Normal.Liasse));
-                    using (System.IO.StreamWriter writer = new System.IO.StreamWriter(save_report_dialog.FileName))
+                    using (System.IO.StreamWriter writer = new System.IO.StreamWriter(saveFileDialog.FileName))
                     {
                         serializer.Serialize(writer, this.Liasse);
                         writer.Close();
-                        AppHelper.CompressFile(save_report_dialog.FileName);
+                        AppHelper.CompressFile(saveFileDialog.FileName);
                         MessageBox.Show(this, "Votre fichiers XML est bien construit ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
-                        System.Diagnostics.Process.Start(save_report_dialog.FileName);
+                        System.Diagnostics.Process.Start(saveFileDialog.FileName);
                     }
                 }
                 LoadingControl.Visibility = Visibility.Collapsed;
@@ -146,5 +141,3 @@ namespace SimpleEdi {
         }
     }
 }
-
-#pragma warning restore 1591

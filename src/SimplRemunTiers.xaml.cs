@@ -1,5 +1,3 @@
-#pragma warning disable 1591
-
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,10 +10,7 @@ using SimpleEdi.Model;
 namespace SimpleEdi {
     
     
-    /// <summary>
-    /// SimplRemunTiers
-    /// </summary>
-    public partial class SimplRemunTiers : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class SimplRemunTiers : Window {
 
         ObservableCollection<SimpleEdi.Model.Erreur> Erreurs = new ObservableCollection<SimpleEdi.Model.Erreur>();
         DeclarationRVT declaration = new DeclarationRVT();
@@ -29,16 +24,16 @@ namespace SimpleEdi {
             try
             {
 
-                Microsoft.Win32.SaveFileDialog save_report_dialog = new Microsoft.Win32.SaveFileDialog();
-                save_report_dialog.Filter = "Excel files (*.xlsx)|*.xlsx";
-                save_report_dialog.ShowDialog();
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+                saveFileDialog.Filter = "Excel files (*.xlsx)|*.xlsx";
+                saveFileDialog.ShowDialog();
 
-                if (!String.IsNullOrEmpty(save_report_dialog.FileName))
+                if (!String.IsNullOrEmpty(saveFileDialog.FileName))
                 {
                     using (System.IO.Stream s = SimpleEdi.Helper.FileHelper.GetFileFormRessoureces("Gabarit.RemunerationsVerseesTiers.xlsx"))
-                        SimpleEdi.Helper.FileHelper.SaveFile(s, save_report_dialog.FileName);
+                        SimpleEdi.Helper.FileHelper.SaveFile(s, saveFileDialog.FileName);
                     MessageBox.Show(this, "Votre Gabarit est bien enregistré ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
-                    System.Diagnostics.Process.Start(save_report_dialog.FileName);
+                    System.Diagnostics.Process.Start(saveFileDialog.FileName);
                 }
 
             }
@@ -57,14 +52,14 @@ namespace SimpleEdi {
                 txtFolder.Text = "";
                 btnXmlEdi.IsEnabled = false;
 
-                Microsoft.Win32.OpenFileDialog Openfile = new Microsoft.Win32.OpenFileDialog();
-                Openfile.Filter = "Fichiers Excel (*.xlsx)|*.xlsx";
-                Openfile.ShowDialog();
+                Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
+                openFileDialog.Filter = "Fichiers Excel (*.xlsx)|*.xlsx";
+                openFileDialog.ShowDialog();
 
-                if (!String.IsNullOrEmpty(Openfile.FileName))
+                if (!String.IsNullOrEmpty(openFileDialog.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
-                    System.Data.DataSet result = SimpleEdi.Helper.FileHelper.ReadWorkbook(Openfile.FileName);
+                    System.Data.DataSet result = SimpleEdi.Helper.FileHelper.ReadWorkbook(openFileDialog.FileName);
                     DataTable PagePrincipale = result.Tables["PagePrincipale"];
                     DataTable Remunerations = result.Tables["Remunerations"];
 
@@ -92,40 +87,40 @@ namespace SimpleEdi {
                         Erreurs.Add(new Model.Erreur { Page = "Page Principale", Champs = "Exercice Date Fin de l'exercice", Message = "renseigner le champ svp au verifier le format de la date ex: 01/12/2019" });
                     }
 
-                    foreach (DataRow raw in Remunerations.Rows)
+                    foreach (DataRow row in Remunerations.Rows)
                     {
-                        if (Remunerations.Rows.IndexOf(raw) > 3 && !raw[0].ToString().Contains("Total") && !String.IsNullOrEmpty(raw[0].ToString()) && !String.IsNullOrEmpty(raw[1].ToString()))
+                        if (Remunerations.Rows.IndexOf(row) > 3 && !row[0].ToString().Contains("Total") && !String.IsNullOrEmpty(row[0].ToString()) && !String.IsNullOrEmpty(row[1].ToString()))
                         {
                             SommeAllouee sommeAllouee = new SommeAllouee();
-                            beneficiaire ben = new beneficiaire { raisonSociale = raw[0].ToString(), adresse = raw[1].ToString(), ville = raw[2].ToString(), nationalite = raw[3].ToString(), profession = raw[4].ToString(), identifiantFiscal = raw[5].ToString(), numeroTP = raw[6].ToString(), numCNSS = raw[7].ToString() };
+                            beneficiaire ben = new beneficiaire { raisonSociale = row[0].ToString(), adresse = row[1].ToString(), ville = row[2].ToString(), nationalite = row[3].ToString(), profession = row[4].ToString(), identifiantFiscal = row[5].ToString(), numeroTP = row[6].ToString(), numCNSS = row[7].ToString() };
 
                             try
                             {
-                                sommeAllouee.honoraires = Convert.ToDouble(raw[9].ToString());
+                                sommeAllouee.honoraires = Convert.ToDouble(row[9].ToString());
                             }
                             catch (Exception )
                             {
 
-                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Honoraires ligne " + (Remunerations.Rows.IndexOf(raw) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0 " });
+                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Honoraires ligne " + (Remunerations.Rows.IndexOf(row) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0 " });
 
                             }
 
                             try
                             {
-                                sommeAllouee.commissions = Convert.ToDouble(raw[10].ToString());
+                                sommeAllouee.commissions = Convert.ToDouble(row[10].ToString());
                             }
                             catch (Exception )
                             {
-                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Commissions ligne " + (Remunerations.Rows.IndexOf(raw) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0  " });
+                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Commissions ligne " + (Remunerations.Rows.IndexOf(row) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0  " });
                             }
                             try
                             {
 
-                                sommeAllouee.rabais = Convert.ToDouble(raw[11].ToString());
+                                sommeAllouee.rabais = Convert.ToDouble(row[11].ToString());
                             }
                             catch (Exception )
                             {
-                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Rabais ligne " + (Remunerations.Rows.IndexOf(raw) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0  " });
+                                Erreurs.Add(new Model.Erreur { Page = "Rémunerations", Champs = "Rabais ligne " + (Remunerations.Rows.IndexOf(row) + 1).ToString(), Message = "renseigner le champ svp au verifier le format ex: 123.0  " });
 
                             }
                             sommeAllouee.beneficiaire = ben;
@@ -170,20 +165,20 @@ namespace SimpleEdi {
             }
             try
             {
-                Microsoft.Win32.SaveFileDialog save_report_dialog = new Microsoft.Win32.SaveFileDialog();
-                save_report_dialog.Filter = "XML files (*.xml)|*.xml";
-                if (save_report_dialog.ShowDialog() != true)
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
+                saveFileDialog.Filter = "XML files (*.xml)|*.xml";
+                if (saveFileDialog.ShowDialog() != true)
                     return;
                 LoadingControl.Visibility = Visibility.Visible;
 
                 var serializer = new System.Xml.Serialization.XmlSerializer(typeof(DeclarationRVT));
-                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(save_report_dialog.FileName))
+                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(saveFileDialog.FileName))
                 {
                     serializer.Serialize(writer, this.declaration);
                     writer.Close();
-                    AppHelper.CompressFile(save_report_dialog.FileName);
+                    AppHelper.CompressFile(saveFileDialog.FileName);
                     MessageBox.Show(this, "Votre fichiers XML est bien construit ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Information);
-                    System.Diagnostics.Process.Start(save_report_dialog.FileName);
+                    System.Diagnostics.Process.Start(saveFileDialog.FileName);
                 }
                 LoadingControl.Visibility = Visibility.Collapsed;
             }
@@ -196,5 +191,3 @@ namespace SimpleEdi {
         }
     }
 }
-
-#pragma warning restore 1591

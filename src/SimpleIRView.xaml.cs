@@ -91,16 +91,16 @@ namespace SimpleEdi
                 // imported.
                 Erreurs.Clear();
                 btnXmlEdi.IsEnabled = false;
-                OpenFileDialog saveFileDialog = new OpenFileDialog { Filter = "Fichiers Excel (*.xlsx,*.xlsm)|*.xlsx;*.xlsm" };
-                saveFileDialog.ShowDialog();
+                OpenFileDialog openFileDialog = new OpenFileDialog { Filter = "Fichiers Excel (*.xlsx,*.xlsm)|*.xlsx;*.xlsm" };
+                openFileDialog.ShowDialog();
 
                 // An empty FileName means the dialog was cancelled, and nothing is read.
-                if (!string.IsNullOrEmpty(saveFileDialog.FileName))
+                if (!string.IsNullOrEmpty(openFileDialog.FileName))
                 {
                     LoadingControl.Visibility = Visibility.Visible;
                     // The OpenXml reader handles .xlsx and .xlsm. AsDataSet keeps every sheet row,
                     // so DataTable row indexes line up with the sheet's rows, counted from 0.
-                    DataSet result = FileHelper.ReadWorkbook(saveFileDialog.FileName);
+                    DataSet result = FileHelper.ReadWorkbook(openFileDialog.FileName);
 
                     // Sheets are looked up by their exact names. A renamed or missing sheet gives
                     // a null table, and the first access throws into the outer catch, which ends
@@ -173,7 +173,6 @@ namespace SimpleEdi
 
                     try
                     {
-                        var commune = PagePrincipale.Rows[26][5].ToString();
                         traitement.commune = new Commune
                         {
                             code = Communedbs.FirstOrDefault(a => !string.IsNullOrEmpty(PagePrincipale.Rows[26][5].ToString()) && a.Name.ToLower().Contains(PagePrincipale.Rows[26][5].ToString().ToLower())).Code,
