@@ -11,7 +11,6 @@ using System.Reflection;
 using System.Windows;
 using System.Xml.Serialization;
 using MessageBox = System.Windows.MessageBox;
-using Newtonsoft.Json;
 
 namespace SimpleEdi {
     public static class AppHelper {
@@ -276,7 +275,7 @@ namespace SimpleEdi {
         public static DateTime? GetNullableDateValue(this DataTable tab, int x, int y, bool verifieNull = false, string progress = null, string nomrubrique = null, bool hasIndex = false)
         {
             var dateValue = GetDateValue(tab, x, y, verifieNull, progress, nomrubrique, hasIndex);
-            return dateValue != new DateTime() ? (DateTime?)dateValue : null;
+            return dateValue != new DateTime() ? dateValue : null;
         }
 
         /// <summary>

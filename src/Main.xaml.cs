@@ -5,11 +5,8 @@ using SimpleEdi.Views;
 using SimpleEdi.Views.Simplifie;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Management;
 using System.Net;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace SimpleEdi

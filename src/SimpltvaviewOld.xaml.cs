@@ -9,7 +9,6 @@ namespace SimpleEdi
     using System.Collections.ObjectModel;
     using System.Data;
     using System.IO;
-    using System.Linq;
     using System.Windows;
     using System.Windows.Media;
     using SimpleEdi.Model;
@@ -17,7 +16,6 @@ namespace SimpleEdi
     using System.Diagnostics;
     using System.Windows.Input;
     using SimpleEdi.Helper;
-    using System.Windows.Controls;
     using SimpleEdi.ViewModel;
     using SimpleEdi.Views;
     #endregion
@@ -301,11 +299,11 @@ namespace SimpleEdi
 
                         DGIR_Erreus.ItemsSource = Erreurs;
                         Tab.SelectedItem = ErreurItem;
-                        MessageBox.Show(this, "Corriger les erreurs svp !!! ", "Attention", MessageBoxButton.OK, MessageBoxImage.Hand); ;
+                        MessageBox.Show(this, "Corriger les erreurs svp !!! ", "Attention", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                     else
                     {
-                        MessageBox.Show(this, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk); ;
+                        MessageBox.Show(this, "Vos paramètres sont bien Importés ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         btnXmlEdi.Background = new SolidColorBrush(Colors.Transparent);
                         btnXmlEdi.IsEnabled = true;
                     }
@@ -379,7 +377,7 @@ namespace SimpleEdi
 
                         compressFile(savefile.FileName);
 
-                        MessageBox.Show(this, "Votre fichiers XML est bien construit ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk); ;
+                        MessageBox.Show(this, "Votre fichiers XML est bien construit ", "Enregistrés", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         Process.Start(savefile.FileName);
                     }
 

@@ -1,4 +1,3 @@
-using System.Xml.Serialization;
 
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]

@@ -10,8 +10,7 @@ namespace SimpleEdi.Helper
         {
             var assembly = Assembly.GetExecutingAssembly();
             // Looks up "SimpleEdi." plus name; returns null if there is no such resource.
-            var stream = assembly.GetManifestResourceStream("SimpleEdi." + name);
-            return stream;
+            return assembly.GetManifestResourceStream("SimpleEdi." + name);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using SimpleEdi.Model;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 namespace SimpleEdi.Model {
-    using System.Xml.Serialization;
 
     /// <summary>
     /// Root of the taxable-items declaration, written without a namespace.

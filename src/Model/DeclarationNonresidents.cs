@@ -1,5 +1,4 @@
 namespace SimpleEdi.Model {
-    using System.Xml.Serialization;
 
     /// <summary>
     /// Root of the non-resident declaration. XmlSerializer writes it as "declarationNonResidents"

@@ -1,5 +1,4 @@
 namespace SimpleEdi.Model {
-    using System.Xml.Serialization;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
     [System.SerializableAttribute()]

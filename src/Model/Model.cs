@@ -1,5 +1,3 @@
-using System;
-using System.Xml.Serialization;
 
 
 namespace SimpleEdi.Model

@@ -1,6 +1,5 @@
 namespace SimpleEdi.Models
 {
-    using System.Xml.Serialization;
 
     /// <summary>
     /// Declaration line for a casual worker, serialized by XmlSerializer with property names as

@@ -1,6 +1,5 @@
 namespace SimpleEdi.Models
 {
-    using System.Xml.Serialization;
 
     /// <summary>
     /// Declaration line for a trainee, serialized by XmlSerializer. Element names and order follow

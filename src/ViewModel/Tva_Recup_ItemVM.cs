@@ -49,7 +49,7 @@ namespace SimpleEdi.ViewModel
                 _Date = Date,
                 Taux_Tva = Taux,
                 Prorata = Prorata,
-                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(ModePaiement) ? (int?)null : int.Parse(ModePaiement) },
+                mode_paiment = new mode_paiment { ID = string.IsNullOrEmpty(ModePaiement) ? null : int.Parse(ModePaiement) },
                 _Date_Paiment = DatePaiement,
                 Tva = TVA,
                 TTC = TTC,

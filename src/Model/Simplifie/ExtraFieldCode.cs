@@ -1,6 +1,5 @@
 using System;
 using System.CodeDom.Compiler;
-using System.Xml.Schema;
 using System.Xml.Serialization;
 
 namespace SimpleEdi.Model.Simplifie

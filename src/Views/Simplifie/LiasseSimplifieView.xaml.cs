@@ -1,7 +1,6 @@
 using SimpleEdi.ViewModel.Simplifie;
 using System;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace SimpleEdi.Views.Simplifie
 {
