@@ -175,17 +175,17 @@ namespace SimpleEdi.ViewModel
                     // the first read throws, which the catch reports.
                     var Pagetable = result.Tables["PagePrincipale"];
                     var RasTvaTable = result.Tables["RAS TVA"];
-                    string sTablenName = "Page Principale";
+                    string sheetName = "Page Principale";
                     // Cells are read as (row, column) at fixed positions of the template, so
                     // moving a cell in the template needs the same change here.
                     RaisonSociale = AppHelper.GetStringValue(Pagetable, 8, 5);
-                    IdentifiantFiscale = AppHelper.GetStringValue(Pagetable, 10, 5, true, sTablenName, "Identifian fiscale");
+                    IdentifiantFiscale = AppHelper.GetStringValue(Pagetable, 10, 5, true, sheetName, "Identifian fiscale");
                     ICE = AppHelper.GetStringValue(Pagetable, 12, 5);
-                    Annee = AppHelper.GetIntValue(Pagetable, 18, 5, true, sTablenName, "Année");
-                    model.Regime = GetRegime(AppHelper.GetStringValue(Pagetable, 14, 5, true, sTablenName, "Régime"));
-                    model.Periode = AppHelper.GetIntValue(Pagetable, 16, 5, true, sTablenName, "Période");
+                    Annee = AppHelper.GetIntValue(Pagetable, 18, 5, true, sheetName, "Année");
+                    model.Regime = GetRegime(AppHelper.GetStringValue(Pagetable, 14, 5, true, sheetName, "Régime"));
+                    model.Periode = AppHelper.GetIntValue(Pagetable, 16, 5, true, sheetName, "Période");
                     model.ReleveRetenuSources = new List<ReleveRetenuSourcesRrs>();
-                    sTablenName = "RAS TVA";
+                    sheetName = "RAS TVA";
                     // Rows before index 5 are the template's header area; data starts at row 5.
                     for (int i = 5; i < RasTvaTable.Rows.Count; i++)
                     {
@@ -198,20 +198,20 @@ namespace SimpleEdi.ViewModel
                         {
                             var row = new ReleveRetenuSourcesRrs()
                             {
-                                NumFacture = AppHelper.GetStringValue(RasTvaTable, i, 1, true, sTablenName, " N° Facture", true),
-                                DateOperation = AppHelper.GetDateValue(RasTvaTable, i, 2, true, sTablenName, "Date de l’opération", true),
-                                RefTypClt = GetRefTypeOperation(AppHelper.GetStringValue(RasTvaTable, i, 3, false, sTablenName, "Type de client", true)),
+                                NumFacture = AppHelper.GetStringValue(RasTvaTable, i, 1, true, sheetName, " N° Facture", true),
+                                DateOperation = AppHelper.GetDateValue(RasTvaTable, i, 2, true, sheetName, "Date de l’opération", true),
+                                RefTypClt = GetRefTypeOperation(AppHelper.GetStringValue(RasTvaTable, i, 3, false, sheetName, "Type de client", true)),
                                 RefF = new RefF()
                                 {
-                                    IF = AppHelper.GetStringValue(RasTvaTable, i, 4, false, sTablenName, "IF Client", true),
-                                    Ice = AppHelper.GetStringValue(RasTvaTable, i, 5, false, sTablenName, "ICE Client", true),
-                                    Nom = AppHelper.GetStringValue(RasTvaTable, i, 6, false, sTablenName, "Client 3", true),
+                                    IF = AppHelper.GetStringValue(RasTvaTable, i, 4, false, sheetName, "IF Client", true),
+                                    Ice = AppHelper.GetStringValue(RasTvaTable, i, 5, false, sheetName, "ICE Client", true),
+                                    Nom = AppHelper.GetStringValue(RasTvaTable, i, 6, false, sheetName, "Client 3", true),
                                 },
-                                RefNatOpt = GetRefNatureOperation(AppHelper.GetStringValue(RasTvaTable, i, 7, false, sTablenName, "Nature de l'opération", true)),
-                                MontantHt = AppHelper.GetDoubleValue(RasTvaTable, i, 8, true, sTablenName, "Montant HT", true),
-                                TauxTva = GetRefTva(AppHelper.GetDoubleValue(RasTvaTable, i, 9, true, sTablenName, "Taux TVA", true)),
-                                DatePaiement = AppHelper.GetDateValue(RasTvaTable, i, 12, true, sTablenName, "Date de paiement", true),
-                                TauxRetenu = GetRefRetenu(AppHelper.GetIntValue(RasTvaTable, i, 13, true, sTablenName, "Taux de la retenue", true))
+                                RefNatOpt = GetRefNatureOperation(AppHelper.GetStringValue(RasTvaTable, i, 7, false, sheetName, "Nature de l'opération", true)),
+                                MontantHt = AppHelper.GetDoubleValue(RasTvaTable, i, 8, true, sheetName, "Montant HT", true),
+                                TauxTva = GetRefTva(AppHelper.GetDoubleValue(RasTvaTable, i, 9, true, sheetName, "Taux TVA", true)),
+                                DatePaiement = AppHelper.GetDateValue(RasTvaTable, i, 12, true, sheetName, "Date de paiement", true),
+                                TauxRetenu = GetRefRetenu(AppHelper.GetIntValue(RasTvaTable, i, 13, true, sheetName, "Taux de la retenue", true))
                             };
                             model.ReleveRetenuSources.Add(row);
                         }

@@ -170,15 +170,15 @@ namespace SimpleEdi.ViewModel
                     // sheet causes a null reference, which the catch reports.
                     var Pagetable = result.Tables["PagePrincipale"];
                     var RasTvaTable = result.Tables["RAS TVA"];
-                    string sTablenName = "Page Principale";
+                    string sheetName = "Page Principale";
                     RaisonSociale = AppHelper.GetStringValue(Pagetable, 8, 5);
-                    IdentifiantFiscale = AppHelper.GetStringValue(Pagetable, 10, 5, true, sTablenName, "Identifian fiscale");
+                    IdentifiantFiscale = AppHelper.GetStringValue(Pagetable, 10, 5, true, sheetName, "Identifian fiscale");
                     ICE = AppHelper.GetStringValue(Pagetable, 12, 5);
-                    Annee = AppHelper.GetIntValue(Pagetable, 18, 5, true, sTablenName, "Année");
-                    model.Regime = GetRegime(AppHelper.GetStringValue(Pagetable, 14, 5, true, sTablenName, "Régime"));
-                    model.Periode = AppHelper.GetIntValue(Pagetable, 16, 5, true, sTablenName, "Période");
+                    Annee = AppHelper.GetIntValue(Pagetable, 18, 5, true, sheetName, "Année");
+                    model.Regime = GetRegime(AppHelper.GetStringValue(Pagetable, 14, 5, true, sheetName, "Régime"));
+                    model.Periode = AppHelper.GetIntValue(Pagetable, 16, 5, true, sheetName, "Période");
                     model.Fournisseurs = new List<Fournisseur>();
-                    sTablenName = "RAS TVA";
+                    sheetName = "RAS TVA";
                     // Data rows start at index 5. A row is kept only when columns 1 to 3 are
                     // filled; others are skipped without an error.
                     for (int i = 5; i < RasTvaTable.Rows.Count; i++)
@@ -192,14 +192,14 @@ namespace SimpleEdi.ViewModel
                             // sheet.
                             var row = new Fournisseur()
                             {
-                                NumFacture = AppHelper.GetStringValue(RasTvaTable, i, 1, true, sTablenName, " N° Facture", true),
-                                DateOperation = AppHelper.GetDateValue(RasTvaTable, i, 2, true, sTablenName, "Date de l’opération", true),
-                                IfuFournisseur = AppHelper.GetStringValue(RasTvaTable, i, 3, false, sTablenName, "IF Fournisseur", true),
-                                RefNatOpt = GetRefNatureOperation(AppHelper.GetStringValue(RasTvaTable, i, 5, false, sTablenName, "Nature de l'opération", true)),
-                                MontantHT = AppHelper.GetDoubleValue(RasTvaTable, i, 6, true, sTablenName, "Montant HT", true),
-                                TauxTva = GetRefTva(AppHelper.GetDoubleValue(RasTvaTable, i, 7, true, sTablenName, "Taux TVA", true)),
-                                DatePaiement = AppHelper.GetDateValue(RasTvaTable, i, 10, true, sTablenName, "Date de paiement", true),
-                                TauxRetenuSource = GetRefRetenu(AppHelper.GetIntValue(RasTvaTable, i, 11, true, sTablenName, "Taux de la retenue", true))
+                                NumFacture = AppHelper.GetStringValue(RasTvaTable, i, 1, true, sheetName, " N° Facture", true),
+                                DateOperation = AppHelper.GetDateValue(RasTvaTable, i, 2, true, sheetName, "Date de l’opération", true),
+                                IfuFournisseur = AppHelper.GetStringValue(RasTvaTable, i, 3, false, sheetName, "IF Fournisseur", true),
+                                RefNatOpt = GetRefNatureOperation(AppHelper.GetStringValue(RasTvaTable, i, 5, false, sheetName, "Nature de l'opération", true)),
+                                MontantHT = AppHelper.GetDoubleValue(RasTvaTable, i, 6, true, sheetName, "Montant HT", true),
+                                TauxTva = GetRefTva(AppHelper.GetDoubleValue(RasTvaTable, i, 7, true, sheetName, "Taux TVA", true)),
+                                DatePaiement = AppHelper.GetDateValue(RasTvaTable, i, 10, true, sheetName, "Date de paiement", true),
+                                TauxRetenuSource = GetRefRetenu(AppHelper.GetIntValue(RasTvaTable, i, 11, true, sheetName, "Taux de la retenue", true))
                             };
                             model.Fournisseurs.Add(row);
                         }
