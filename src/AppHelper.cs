@@ -101,10 +101,6 @@ namespace SimpleEdi {
                     ICSharpCode.SharpZipLib.Core.StreamUtils.Copy(streamReader, zipStream, buffer);
                 }
                 zipStream.CloseEntry();
-
-                // The stream owns the file handle, so Close also closes the archive file.
-                zipStream.IsStreamOwner = true; // Makes the Close also Close the underlying stream
-                zipStream.Close();
             }
         }
 
